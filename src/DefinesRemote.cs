@@ -630,7 +630,7 @@ public class DefinesRemote
 	/// Returns the raw minutes (default 10), unlike getDuration_AdsExplainedWithoutAds, which
 	/// returns seconds (600).
 	/// </summary>
-	public static float getAdsExplainedWithoutAds()
+	public static int getAdsExplainedWithoutAds()
 	{
 		return (nAdsExplainedMinutesWithoutAds);
 	}

@@ -39,6 +39,9 @@ public class UIConfirm : UIBaseModule
 	private static float fTimeRequestClose;
 	public static bool bShowing;
 
+	// Sizes passed as showConfirm's coins_: not positive, so the message shows alone.
+	public static class eConfirmMessageSize { public const int SINGLE_LINE = -1; }
+
 	// ---
 	private void requestClose()
 	{

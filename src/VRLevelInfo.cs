@@ -1,0 +1,7 @@
+/// <summary>
+/// Level facts the achievements are built from.
+/// </summary>
+public class VRLevelInfo
+{
+	public const int nLevels = 10;
+}
