@@ -24,10 +24,96 @@ public static class Scenes
 
 	static void buildScene1()
 	{
+		Dictionary<Type, MonoBehaviour> scene = new Dictionary<Type, MonoBehaviour>();
 		foreach (Type t in new Type[] { typeof(Defines), typeof(GameManager), typeof(UIManager), typeof(PluginPopTheOffer), typeof(PluginTune), typeof(GameCamera), typeof(Minimap), typeof(CarManager) })
 		{
-			fill((MonoBehaviour)new GameObject(t.Name).AddComponent(t), 0);
+			fill(scene[t] = (MonoBehaviour)new GameObject(t.Name).AddComponent(t), 0);
 		}
+
+		Defines defines = (Defines)scene[typeof(Defines)];
+		WorldPiece piece = prefab("World Piece", typeof(WorldPiece)).GetComponent<WorldPiece>();
+		piece.pFilterTrack = child(piece, "track", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider)).GetComponent<MeshFilter>();
+		piece.pRendererTrack = piece.pFilterTrack.GetComponent<MeshRenderer>();
+		piece.pCollider = piece.pFilterTrack.GetComponent<MeshCollider>();
+		piece.pFilterSide = new MeshFilter[2];
+		piece.pRendererSide = new MeshRenderer[2];
+		for (int i = 0; i < 2; i++)
+		{
+			piece.pFilterSide[i] = child(piece, "side " + i, typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshFilter>();
+			piece.pRendererSide[i] = piece.pFilterSide[i].GetComponent<MeshRenderer>();
+		}
+		defines.prefabWorldPiece = piece.gameObject;
+		defines.prefabMinimapPiece = prefab("Minimap Piece", typeof(MeshFilter), typeof(MeshRenderer), typeof(MinimapPiece));
+
+		// The checkpoint gate: its trigger is a child across the road; the best marker is a trigger itself.
+		PropObjectCheckpoint gate = prefab("Checkpoint", typeof(PropObjectCheckpoint)).GetComponent<PropObjectCheckpoint>();
+		gate.pRoofCollider = child(gate, "roof", typeof(BoxCollider)).GetComponent<BoxCollider>();
+		trigger(child(gate, "trigger"), Defines.sTagCheckpoint);
+		defines.prefabCheckpoint = gate.gameObject;
+		defines.prefabBest = prefab("Best", typeof(PropObject));
+		trigger(defines.prefabBest, Defines.sTagBest);
+
+		defines.instancesLayers = new GameObject[4];
+		for (int i = 0; i < 4; i++) { defines.instancesLayers[i] = new GameObject("Layer " + i); }
+
+		UIManager ui = (UIManager)scene[typeof(UIManager)];
+		UILevel level = prefab("Level", typeof(UILevel)).GetComponent<UILevel>();
+		UIPairCarCup pair = prefab("Pair Car Cup", typeof(UIPairCarCup)).GetComponent<UIPairCarCup>();
+		level.prefabPairCarCup = pair.gameObject;
+		ui.moduleLevels.prefabLevel = level.gameObject;
+		ui.moduleLevels.mLeaderboardEntries = entries(ui.moduleLevels, 5);
+		ui.moduleResult.mLeaderboardEntriesFriends = entries(ui.moduleResult, 5);
+		ui.moduleResult.mLeaderboardEntriesGlobal = entries(ui.moduleResult, 5);
+		GameObject image = prefab("Image", typeof(UnityEngine.UI.Image));
+		ui.moduleBulletsCars.prefabBullet = ui.moduleBulletsLevels.prefabBullet = ui.moduleProgress.prefabCup = image;
+		ui.moduleProgress.progressLevels = new UIProgressLevel[VRLevelInfo.nLevels];
+		for (int i = 0; i < VRLevelInfo.nLevels; i++)
+		{
+			ui.moduleProgress.progressLevels[i] = (UIProgressLevel)child(ui.moduleProgress, "level " + i, typeof(UIProgressLevel)).GetComponent<UIProgressLevel>();
+			fill(ui.moduleProgress.progressLevels[i], 1);
+		}
+		// The pop-ups start hidden in the scene; each shows itself when asked.
+		ui.moduleConfirm.gameObject.SetActive(false);
+		ui.moduleReward.gameObject.SetActive(false);
+		foreach (FieldInfo f in typeof(UIManager).GetFields())
+		{
+			if (f.FieldType.IsArray && f.GetValue(ui) == null) { f.SetValue(ui, Array.CreateInstance(f.FieldType.GetElementType(), 0)); }
+		}
+	}
+
+	/// A prefab: built here, out of the scene, and registered under its name.
+	static GameObject prefab(string name_, params Type[] components_)
+	{
+		GameObject g = new GameObject(name_, components_);
+		foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>()) { fill(m, 1); }
+		EngineHost.registerPrefab(name_, g);
+		return g;
+	}
+
+	static GameObject child(Component parent_, string name_, params Type[] components_)
+	{
+		GameObject g = new GameObject(name_, components_);
+		g.transform.SetParent(parent_.transform);
+		return g;
+	}
+
+	static void trigger(GameObject obj_, string tag_)
+	{
+		BoxCollider box = obj_.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(40f, 20f, 2f);
+		obj_.tag = tag_;
+	}
+
+	static UILeaderboardEntry[] entries(Component parent_, int count_)
+	{
+		UILeaderboardEntry[] a = new UILeaderboardEntry[count_];
+		for (int i = 0; i < count_; i++)
+		{
+			a[i] = child(parent_, "entry " + i, typeof(UILeaderboardEntry)).GetComponent<UILeaderboardEntry>();
+			fill(a[i], 1);
+		}
+		return a;
 	}
 
 	/// Fills each serialized field of a game script type that is still null with a new child object holding
@@ -40,9 +126,7 @@ public static class Scenes
 			if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(m_) != null) { continue; }
 			if (f.FieldType.Assembly == pGame && f.FieldType.IsSubclassOf(typeof(MonoBehaviour)))
 			{
-				GameObject g = new GameObject(f.Name);
-				g.transform.SetParent(m_.transform);
-				MonoBehaviour m = (MonoBehaviour)g.AddComponent(f.FieldType);
+				MonoBehaviour m = (MonoBehaviour)child(m_, f.Name, f.FieldType).GetComponent(f.FieldType);
 				f.SetValue(m_, m);
 				fill(m, depth_ + 1);
 			}

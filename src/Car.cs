@@ -48,12 +48,13 @@ public class Car : MonoBehaviour
 
 	const float fAccelerationPerTopSpeed = 0.2f;	// full gas from standstill: this part of the top speed each second
 	const float fBrakeDeceleration = 22f;			// m/s2 at full brake
-	const float fRollingDeceleration = 1.5f;		// m/s2 with no pedal
+	const float fRollingDeceleration = 1.5f;		// m/s2 always
+	const float fCoastDeceleration = 4f;			// m/s2 more off the gas (engine braking, air)
 	const float fGravity = 9.81f;					// along the slope, and what a crest must exceed to lift the car
-	const float fGripLateral = 100f;				// times the level's Defines.fTrackGripFactor: the lateral m/s2 the tyres hold
+	public static float fGripLateral = 60f; 				// times the level's Defines.fTrackGripFactor: the lateral m/s2 the tyres hold
 	const float fDriftRatio = 0.75f;				// above this part of the grip the car drifts
 	const float fHitCooldown = 0.5f;				// seconds between hits; meanwhile the car slides at the grip's speed
-	const float fFuelPerMetre = 8f;					// times the handling's consumption (idle to full gas)
+	public static float fFuelPerSecond = 300f;				// times the handling's consumption (idle to full gas)
 
 	public Color[] mCustomColorsDefault = { new Color(0.75f, 0.1f, 0.1f), new Color(0.9f, 0.9f, 0.9f) };
 	public Color[] mCustomColors;
@@ -121,7 +122,7 @@ public class Car : MonoBehaviour
 		fHealth = fHealthMax;
 		fAntiroll = Mathf.Lerp(Defines.fAntirollTopSpeedMinPossible, Defines.fAntirollTopSpeedMaxPossible,
 			Mathf.InverseLerp(Defines.fTopSpeedMinPossible, Defines.fTopSpeedMaxPossible, fTopSpeed));
-		fGripMax = fGripLateral * Defines.fTrackGripFactor[Profile.getLastLevelLoaded()] * DefinesRemote.fCarAmplifyGrip;
+		fGripMax = fGripLateral * Defines.fTrackGripFactor[Profile.getLastLevelLoaded()] * DefinesRemote.fCarAmplifyGrip * fTopSpeed / Defines.fTopSpeedMinPossible;
 
 		fPosition = fPositionStart = disc_index_;
 		fSpeed = 0f;
@@ -201,7 +202,7 @@ public class Car : MonoBehaviour
 			// reverse
 			a -= brake * fAcceleration * Defines.fReverseAccFactor * (1f + fSpeed / Defines.fReverseMaxSpeed);
 		}
-		fSpeed = Mathf.MoveTowards(fSpeed + a * dt, 0f, fRollingDeceleration * dt);
+		fSpeed = Mathf.MoveTowards(fSpeed + a * dt, 0f, (fRollingDeceleration + fCoastDeceleration * (1f - gas)) * dt);
 
 		// the curve
 		float lateral = fSpeed * fSpeed * curvature;
@@ -217,8 +218,8 @@ public class Car : MonoBehaviour
 
 		if (!bMain && !bDead)
 		{
-			fFuel -= Mathf.Abs(fSpeed) * dt * Mathf.Lerp(pHandling.fFuelConsumptionMin, pHandling.fFuelConsumptionMax, gas) *
-				fFuelPerMetre * Defines.fFuelStatConsume[Profile.getLastLevelLoaded()] * DebugInfo.fForceFuelConsumption;
+			fFuel -= dt * Mathf.Lerp(pHandling.fFuelConsumptionMin, pHandling.fFuelConsumptionMax, gas) *
+				fFuelPerSecond * Defines.fFuelStatConsume[Profile.getLastLevelLoaded()] * DebugInfo.fForceFuelConsumption;
 			fFuel = Mathf.Max(fFuel, 0f);
 		}
 

@@ -39,7 +39,7 @@ namespace UnityEngine
 	/// Straight lines between the keys (sorted by time); the end keys' values outside them.
 	public class AnimationCurve
 	{
-		public Keyframe[] keys;
+		Keyframe[] keys;
 
 		public AnimationCurve(params Keyframe[] keys_) { keys = keys_; }
 

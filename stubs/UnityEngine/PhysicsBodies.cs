@@ -1,4 +1,4 @@
-// Stands in for the engine's physics: rigidbodies and colliders (box, sphere, mesh, wheel) hold their
+// Stands in for the engine's physics: rigidbodies and colliders (box, mesh, wheel) hold their
 // values and nothing is simulated, except trigger overlaps: after each fixed step, a trigger collider
 // whose bounds begin to overlap those of a collider with a rigidbody (on its object or a parent) sends
 // OnTriggerEnter to the scripts of both sides, as the engine does.
@@ -16,9 +16,10 @@ namespace UnityEngine
 
 		public static void IgnoreLayerCollision(int layer1_, int layer2_, bool ignore_)
 		{
-			int k = Mathf.Min(layer1_, layer2_) * 32 + Mathf.Max(layer1_, layer2_);
-			if (ignore_) mIgnoredLayers.Add(k); else mIgnoredLayers.Remove(k);
+			if (ignore_) mIgnoredLayers.Add(pair(layer1_, layer2_)); else mIgnoredLayers.Remove(pair(layer1_, layer2_));
 		}
+
+		static int pair(int layer1_, int layer2_) { return Mathf.Min(layer1_, layer2_) * 32 + Mathf.Max(layer1_, layer2_); }
 
 		internal static void add(Collider c_)
 		{
@@ -46,14 +47,13 @@ namespace UnityEngine
 				{
 					Rigidbody r = c.attachedRigidbody;
 					if (c.isTrigger || r == null || r == t.attachedRigidbody) continue;
-					if (mIgnoredLayers.Contains(Mathf.Min(t.gameObject.layer, c.gameObject.layer) * 32 + Mathf.Max(t.gameObject.layer, c.gameObject.layer))) continue;
+					if (mIgnoredLayers.Contains(pair(t.gameObject.layer, c.gameObject.layer))) continue;
 					if (!t.bounds.Intersects(c.bounds)) continue;
 					KeyValuePair<Collider, Collider> p = new KeyValuePair<Collider, Collider>(t, c);
 					now.Add(p);
 					if (mOverlaps.Contains(p)) continue;
-					// a script of the first side may have switched the second off
 					t.gameObject.SendMessage("OnTriggerEnter", c, SendMessageOptions.DontRequireReceiver);
-					if (live(c)) r.gameObject.SendMessage("OnTriggerEnter", t, SendMessageOptions.DontRequireReceiver);
+					r.gameObject.SendMessage("OnTriggerEnter", t, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			mOverlaps = now;
@@ -81,20 +81,6 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 
 		public override Bounds bounds { get { return new Bounds(transform.position, abs(Vector3.Scale(size, transform.lossyScale))); } }
-	}
-
-	public class SphereCollider : Collider
-	{
-		public float radius = 0.5f;
-
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 s = abs(transform.lossyScale);
-				return new Bounds(transform.position, Vector3.one * (2f * radius * Mathf.Max(s.x, Mathf.Max(s.y, s.z))));
-			}
-		}
 	}
 
 	public class MeshCollider : Collider

@@ -1,0 +1,13 @@
+using Xunit;
+
+public class BootTests
+{
+	[Fact]
+	public void FirstLaunchGoesIntoTheFirstRaceWithThePedalsTutorial()
+	{
+		Game.start();
+		string s = Game.run("wait 6");
+		Assert.StartsWith("location=InGame", s);
+		Assert.True(PluginPopTheOffer.bAgeVerificationCriteriaMet);
+	}
+}
