@@ -50,7 +50,8 @@ public class Car : MonoBehaviour
 	const float fBrakeDeceleration = 22f;			// m/s2 at full brake
 	const float fRollingDeceleration = 1.5f;		// m/s2 always
 	const float fCoastDeceleration = 4f;			// m/s2 more off the gas (engine braking, air)
-	const float fGravity = 9.81f;					// along the slope, and what a crest must exceed to lift the car
+	const float fGravity = 9.81f;					// along the slope
+	public static float fJumpGravity = 3f;					// a crest bending down faster lifts the car
 	public static float fGripLateral = 60f; 				// times the level's Defines.fTrackGripFactor: the lateral m/s2 the tyres hold
 	const float fDriftRatio = 0.75f;				// above this part of the grip the car drifts
 	const float fHitCooldown = 0.5f;				// seconds between hits; meanwhile the car slides at the grip's speed
@@ -185,7 +186,7 @@ public class Car : MonoBehaviour
 		float brake = bDead ? 1f : mController.fBrake;
 
 		// A crest bending down faster than gravity pulls lifts the car: no pedal acts.
-		bAirborne = fSpeed * fSpeed * (slope - getSlope(i - 1)) / Defines.fDiscreteLength < -fGravity;
+		bAirborne = fSpeed * fSpeed * (slope - getSlope(i - 1)) / Defines.fDiscreteLength < -fJumpGravity;
 		if (bAirborne)
 		{
 			gas = brake = 0f;

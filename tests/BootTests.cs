@@ -10,4 +10,11 @@ public class BootTests
 		Assert.StartsWith("location=InGame", s);
 		Assert.True(PluginPopTheOffer.bAgeVerificationCriteriaMet);
 	}
+
+	[Fact]
+	public void LaterLaunchLandsOnTheMainScreen()
+	{
+		Assert.StartsWith("location=Main", Game.startAtMain());
+		Assert.True(PluginFB.isInitialized());
+	}
 }

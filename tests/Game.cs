@@ -44,6 +44,16 @@ public static class Game
 		EngineHost.loadScene(0);
 	}
 
+	/// A later launch: a first launch plays its first race and quits it, then the game starts again on its
+	/// profile and lands on the main screen.
+	public static string startAtMain(bool under_age_ = false)
+	{
+		start(null, under_age_);
+		run("wait 14", "click moduleHUD.onClickPause", "click modulePause.onClickQuit", "wait 3");
+		start(sPrefs, under_age_);
+		return run("wait 6");
+	}
+
 	/// Runs the example's commands, one a line; returns the last status line. Fails on a logged exception.
 	public static string run(params string[] commands_)
 	{
