@@ -5,8 +5,9 @@ using UnityEngine;
 /// its own code along the road's middle line (World.mMiddleDiscrete): fPosition is a point index
 /// with a fraction, fSpeed metres per second along the road (negative in reverse). Its handling
 /// (Defines.mCarHandling) and upgrades give top speed, acceleration, tank and health. In a race it
-/// burns fuel, and a curve taken faster than the road's grip allows hits it (Score.onHit). In the
-/// garage it stands still; on the main screen CarAI drives it without fuel or damage.
+/// burns fuel as it goes (more with more gas; a faster car goes further on it), and a curve taken faster than the road's grip
+/// allows hits it (Score.onHit). In the garage it stands still; on the main screen CarAI drives it
+/// without fuel or damage. Its collider on a rigidbody meets the checkpoint and best triggers.
 /// </summary>
 public class Car : MonoBehaviour
 {
@@ -51,11 +52,12 @@ public class Car : MonoBehaviour
 	const float fRollingDeceleration = 1.5f;		// m/s2 always
 	const float fCoastDeceleration = 4f;			// m/s2 more off the gas (engine braking, air)
 	const float fGravity = 9.81f;					// along the slope
-	public static float fJumpGravity = 3f;					// a crest bending down faster lifts the car
-	public static float fGripLateral = 60f; 				// times the level's Defines.fTrackGripFactor: the lateral m/s2 the tyres hold
+	const float fJumpGravity = 2f;					// a crest bending down faster (m/s2) lifts the car
+	const float fGripLateral = 60f;					// times the level's Defines.fTrackGripFactor, and the top speed's part of
+													// Defines.fTopSpeedMinPossible: the lateral m/s2 the tyres hold
 	const float fDriftRatio = 0.75f;				// above this part of the grip the car drifts
 	const float fHitCooldown = 0.5f;				// seconds between hits; meanwhile the car slides at the grip's speed
-	public static float fFuelPerSecond = 300f;				// times the handling's consumption (idle to full gas)
+	const float fFuelPerSecond = 380f;				// at top speed, times the handling's consumption (idle to full gas)
 
 	public Color[] mCustomColorsDefault = { new Color(0.75f, 0.1f, 0.1f), new Color(0.9f, 0.9f, 0.9f) };
 	public Color[] mCustomColors;
@@ -169,7 +171,8 @@ public class Car : MonoBehaviour
 	{
 		int n = World.mMiddleDiscrete.numPoints();
 
-		if (bGarage || n < 2)
+		// A car CarManager has not loaded (initialize) stands still.
+		if (bGarage || pHandling == null || n < 2)
 		{
 			return;
 		}
@@ -185,7 +188,7 @@ public class Car : MonoBehaviour
 		float gas = (engine && !bDead) ? mController.fGas : 0f;
 		float brake = bDead ? 1f : mController.fBrake;
 
-		// A crest bending down faster than gravity pulls lifts the car: no pedal acts.
+		// A crest bending down faster than fJumpGravity lifts the car: no pedal acts.
 		bAirborne = fSpeed * fSpeed * (slope - getSlope(i - 1)) / Defines.fDiscreteLength < -fJumpGravity;
 		if (bAirborne)
 		{
@@ -219,7 +222,7 @@ public class Car : MonoBehaviour
 
 		if (!bMain && !bDead)
 		{
-			fFuel -= dt * Mathf.Lerp(pHandling.fFuelConsumptionMin, pHandling.fFuelConsumptionMax, gas) *
+			fFuel -= dt * Mathf.Abs(fSpeed) / fTopSpeed * Mathf.Lerp(pHandling.fFuelConsumptionMin, pHandling.fFuelConsumptionMax, gas) *
 				fFuelPerSecond * Defines.fFuelStatConsume[Profile.getLastLevelLoaded()] * DebugInfo.fForceFuelConsumption;
 			fFuel = Mathf.Max(fFuel, 0f);
 		}

@@ -149,6 +149,17 @@ public class PluginFB
 	{
 		KitDebugInfo.d("PluginFB.startGetFriendsData");
 
+		// A login of this session that the SDK no longer holds was ended outside the game.
+		if (bLoggedInThisGameSession && !FB.IsLoggedIn)
+		{
+			bLoggedInThisGameSession = false;
+			if (pAction_onLogout != null)
+			{
+				pAction_onLogout();
+			}
+			return;
+		}
+
 		if (!isLoggedInAndHasPermissionsThisGameSession())
 		{
 			return;
@@ -204,12 +215,22 @@ public class PluginFB
 	{
 		KitDebugInfo.d("PluginFB.showInvite");
 
+		if (!bInitialized)
+		{
+			return;
+		}
+
 		FB.AppInvite(Defines.sURLFBInviteAppLink, Defines.sURLFBInviteImage);
 	}
 
 	public static void showShare()
 	{
 		KitDebugInfo.d("PluginFB.showShare");
+
+		if (!bInitialized)
+		{
+			return;
+		}
 
 		FB.ShareLink(Defines.sURLFBInviteAppLink, Defines.sURLFBInviteImage);
 	}

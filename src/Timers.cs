@@ -22,7 +22,9 @@ public class Timers
 
 	public static void setUpTimers()
 	{
-		if (DefinesRemote.nSaleCounter != Profile.nCoinPackSaleCounter)
+		// The default counter (-1) is no sale: before the remote configuration arrives it keeps the
+		// profile's sale running.
+		if (DefinesRemote.nSaleCounter != -1 && DefinesRemote.nSaleCounter != Profile.nCoinPackSaleCounter)
 		{
 			Profile.nCoinPackSaleCounter = DefinesRemote.nSaleCounter;
 			Profile.nCurrentCoinPackSaleIndex = DefinesRemote.nSalePackIndex;

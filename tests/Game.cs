@@ -49,7 +49,7 @@ public static class Game
 	public static string startAtMain(bool under_age_ = false)
 	{
 		start(null, under_age_);
-		run("wait 14", "click moduleHUD.onClickPause", "click modulePause.onClickQuit", "wait 3");
+		run("wait 14", "click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit", "wait 3");
 		start(sPrefs, under_age_);
 		return run("wait 6");
 	}

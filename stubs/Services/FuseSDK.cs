@@ -1,6 +1,7 @@
 // Stands in for the ads and remote-configuration SDK (FuseSDK): once the session starts, every ad zone has
 // an ad; an ad asked for shows at once and closes on the next frame, then reports its reward. The game
-// configuration answers with no values. Events and purchases are logged.
+// configuration answers with mConfiguration: no values, unless a test puts some there. Events and
+// purchases are logged.
 using System;
 using System.Collections.Generic;
 
@@ -12,6 +13,7 @@ public static class FuseSDK
 	public static event Action<string> RewardedAdCompleted;
 
 	static bool bSessionStarted;
+	public static Dictionary<string, string> mConfiguration = new Dictionary<string, string>();
 
 	public static void StartSession(string app_key_)
 	{
@@ -22,7 +24,7 @@ public static class FuseSDK
 
 	public static Dictionary<string, string> GetGameConfiguration()
 	{
-		return new Dictionary<string, string>();
+		return new Dictionary<string, string>(mConfiguration);
 	}
 
 	public static bool IsAdAvailableForZoneID(string zone_)

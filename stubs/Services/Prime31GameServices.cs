@@ -1,8 +1,9 @@
 // Stands in for the game-services plugin (Prime31 PlayGameServices): one local player signs in; submitted
-// scores and unlocked achievements are kept here and answered back through GPGManager's events, ranks
-// computed from what was submitted. It also holds the cloud copy of the save (one string per key), kept
-// in a file beside the PlayerPrefs file (folder from PLAYERPREFS_DIR, default ./prefs) so a later
-// launch finds it.
+// scores and achievements are kept here and answered back through GPGManager's events, ranks
+// computed from what was submitted; an achievement the game names while signed out is known to
+// the service, still locked (time 0), as the service lists every achievement of the game. It also
+// holds the cloud copy of the save (one string per key), kept in a file beside the PlayerPrefs file
+// (folder from PLAYERPREFS_DIR, default ./prefs) so a later launch finds it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -77,6 +78,7 @@ namespace Prime31
 		static GPGPlayerInfo mPlayer = new GPGPlayerInfo { playerId = "local_player", name = "Player" };
 		// leaderboard id -> player id -> best score
 		static Dictionary<string, Dictionary<string, long>> mScores = new Dictionary<string, Dictionary<string, long>>();
+		// achievement id -> time unlocked, 0 while locked
 		static Dictionary<string, double> mAchievements = new Dictionary<string, double>();
 
 		public static void init(string client_id_, bool request_app_state_, bool fetch_metadata_, bool show_popups_)
@@ -110,17 +112,21 @@ namespace Prime31
 
 		public static void showAchievements()
 		{
-			ServiceStandIn.log("GameServices", "showAchievements: " + mAchievements.Count + " unlocked");
+			ServiceStandIn.log("GameServices", "showAchievements: " + new List<double>(mAchievements.Values).FindAll(t_ => t_ > 0).Count + " unlocked");
 		}
 
 		public static void unlockAchievement(string id_, bool show_notification_)
 		{
 			if (!bSignedIn)
 			{
+				if (!mAchievements.ContainsKey(id_))
+				{
+					mAchievements[id_] = 0;
+				}
 				GPGManager.unlockFailed(id_, sNotSignedIn);
 				return;
 			}
-			bool is_new = !mAchievements.ContainsKey(id_);
+			bool is_new = !mAchievements.ContainsKey(id_) || mAchievements[id_] <= 0;
 			if (is_new)
 			{
 				mAchievements[id_] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -129,7 +135,7 @@ namespace Prime31
 			GPGManager.unlocked(id_, is_new);
 		}
 
-		/// The achievements this player has unlocked, each with the time it was unlocked.
+		/// The achievements the service knows, each with the time it was unlocked (0 while locked).
 		public static List<GPGAchievementMetadata> getAllAchievementMetadata()
 		{
 			List<GPGAchievementMetadata> list = new List<GPGAchievementMetadata>();
