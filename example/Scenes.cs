@@ -154,22 +154,47 @@ public static class Scenes
 			click(arg);
 			EngineHost.frame();
 			break;
+		case "slide":
+			slide(arg);
+			EngineHost.frame();
+			break;
 		default:
-			Console.WriteLine("unknown command: " + w[0] + " (wait SECONDS, click MODULE.METHOD, key NAME, quit)");
+			Console.WriteLine("unknown command: " + w[0] + " (wait SECONDS, click MODULE.METHOD, slide MODULE.SLIDER VALUE, key NAME, quit)");
 			break;
 		}
 		return !EngineHost.bQuit;
 	}
 
-	/// A button press: calls the public method of the named UIManager module.
+	/// A button press: calls the public method of the named UIManager module, or of an object it holds
+	/// (e.g. moduleCurrencyOpen.pack0.onClick).
 	static void click(string target_)
 	{
 		string[] p = target_.Split('.');
-		FieldInfo f = typeof(UIManager).GetField(p[0]);
-		object module = f == null ? null : f.GetValue(UIManager.pThis);
-		MethodInfo mi = module == null || p.Length < 2 ? null : module.GetType().GetMethod(p[1], Type.EmptyTypes);
+		object obj = find(p);
+		MethodInfo mi = obj == null ? null : obj.GetType().GetMethod(p[p.Length - 1], Type.EmptyTypes);
 		if (mi == null) { Console.WriteLine("no such button: " + target_); return; }
-		mi.Invoke(module, null);
+		mi.Invoke(obj, null);
+	}
+
+	/// A slider dragged to a value (e.g. moduleCustomizeOpen.sliderColor1 500); its handler is then clicked.
+	static void slide(string target_)
+	{
+		string[] w = target_.Split(' ', 2);
+		UnityEngine.UI.Slider slider = find((w[0] + ".value").Split('.')) as UnityEngine.UI.Slider;
+		if (slider == null || w.Length < 2) { Console.WriteLine("no such slider: " + target_); return; }
+		slider.value = float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	/// The object that a path of field names from UIManager leads to, the last name left out.
+	static object find(string[] path_)
+	{
+		object obj = UIManager.pThis;
+		for (int i = 0; i < path_.Length - 1 && obj != null; i++)
+		{
+			FieldInfo f = obj.GetType().GetField(path_[i]);
+			obj = f == null ? null : f.GetValue(obj);
+		}
+		return obj;
 	}
 
 	/// The UI location, the coins, and the modules shown.

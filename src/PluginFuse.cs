@@ -151,6 +151,8 @@ public class PluginFuse
 		Profile.addCoins(reward, UIDefines.fResultIncrementDuration);
 		Profile.save();
 
+		// The result screen's earned label counts the ad's coins too (nothing while it is not up).
+		UIManager.pThis.moduleResult.startTweenEarnedInRun(reward);
 		UIManager.showPopupAdReward(reward);
 	}
 

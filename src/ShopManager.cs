@@ -112,6 +112,8 @@ public class ShopManager
 				ui.moduleTutorials.flagShownAndHide(true);
 			}
 			ui.moduleLevels.updateUI();
+			// The levels screen rebuilds the unlock panel only on another index: play must see the level bought.
+			ui.moduleUnlock.updateUI(false, Profile.getIndexByShopitem(Profile.mItemLevel, item_));
 			UIParticles.onBuy(true);
 			break;
 
@@ -147,6 +149,7 @@ public class ShopManager
 			Profile.incIAPsMade();
 			PluginTune.onIAPPurchaseSuccess(item_);
 			ui.moduleCurrencyOpen.updateUI();
+			ui.moduleResult.updateVisibilityInEarnedContainer();
 			ui.moduleConfirm.showConfirm(sMessage, 0, false, null, null, Strings.sOk, string.Empty);
 		}
 
