@@ -72,9 +72,12 @@ public static class Scenes
 			ui.moduleProgress.progressLevels[i] = (UIProgressLevel)child(ui.moduleProgress, "level " + i, typeof(UIProgressLevel)).GetComponent<UIProgressLevel>();
 			fill(ui.moduleProgress.progressLevels[i], 1);
 		}
-		// The pop-ups start hidden in the scene; each shows itself when asked.
+		// The pop-ups start hidden in the scene; each shows itself when asked. So do the race's HUD and hints: shown
+		// while still taken for visible, their first hiding tween would be cut in the same frame and take their parts down.
 		ui.moduleConfirm.gameObject.SetActive(false);
 		ui.moduleReward.gameObject.SetActive(false);
+		ui.moduleHUD.gameObject.SetActive(false);
+		ui.moduleTutorials.gameObject.SetActive(false);
 		foreach (FieldInfo f in typeof(UIManager).GetFields())
 		{
 			if (f.FieldType.IsArray && f.GetValue(ui) == null) { f.SetValue(ui, Array.CreateInstance(f.FieldType.GetElementType(), 0)); }

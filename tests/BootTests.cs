@@ -8,6 +8,7 @@ public class BootTests
 		Game.start();
 		string s = Game.run("wait 6");
 		Assert.StartsWith("location=InGame", s);
+		Assert.True(UIManager.pThis.moduleTutorials.bShowingPedals && UIManager.pThis.moduleHUD.pedals.gameObject.activeSelf);
 		Assert.True(PluginPopTheOffer.bAgeVerificationCriteriaMet);
 	}
 

@@ -1,34 +1,160 @@
+// Jobs 3, 4, 5, 6: the race on the HUD's pedals, pause and resume, death and the result screen, and the
+// result's watch-for-coins and double coins.
+using Prime31;
+using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class RaceTests
 {
-	ITestOutputHelper o;
-	public RaceTests(ITestOutputHelper o_) { o = o_; }
+	static UIManager ui { get { return UIManager.pThis; } }
 
-	void p(string s_)
+	/// The second race of a first launch (the first one quit, the upgrades hint closed). remote_ holds the
+	/// remote configuration's keys and values.
+	public static string race(params string[] remote_)
 	{
-		UIResult r = UIManager.pThis.moduleResult;
-		o.WriteLine(UnityEngine.Time.time + " " + s_ + " | dist=" + Score.getDistance() + " earned=" + Score.getEarnedInRun() + " death=" + Score.getDeathMode() + " reached=" + r.reached.text + " earnedtxt=" + r.earned.text + " best=" + r.best.text + " 2x=" + r.doubleCoinsActive.text + " watch=" + r.buttonWatch.gameObject.activeSelf + " amt=" + r.watchAmount.text + " popup=" + UIManager.pThis.modulePopupAdReward.amount.text);
+		Game.start();
+		for (int i = 0; i < remote_.Length; i += 2) { FuseSDK.mConfiguration[remote_[i]] = remote_[i + 1]; }
+		Game.run("wait 14", "click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit", "wait 8",
+			"click moduleTutorials.onClickForceCloseUpgrades", "wait 2");
+		return next();
+	}
+
+	/// From the garage: play, then play the level.
+	public static string next()
+	{
+		return Game.run("click modulePlay.onClick", "wait 3", "click modulePlay.onClick", "wait 3");
+	}
+
+	/// Gas for seconds_, then quit from the pause screen: the result.
+	public static string quitAfter(string seconds_)
+	{
+		return Game.run("click moduleHUD.onPressGas", "wait " + seconds_, "click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit", "wait 8");
 	}
 
 	[Fact]
-	public void Scratch()
+	public void PedalsDriveTheCarAlongTheRoadWithDistanceSpeedFuelDamageAndCoinsShown()
 	{
-		Game.start();
-		FuseSDK.mConfiguration["carImpactHealthMax"] = "100";
-		Game.run("wait 14", "click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit", "wait 8");
-		p(Game.run("click moduleTutorials.onClickForceCloseUpgrades", "wait 2"));
-		p(Game.run("click modulePlay.onClick", "wait 3"));
-		p(Game.run("click modulePlay.onClick", "wait 3"));
-		p(Game.run("click moduleHUD.onPressGas"));
-		for (int i = 0; i < 40; i++)
+		Game.startAtMain();
+		Game.run("click moduleSettings.onClick", "wait 1", "click moduleSettingsOpen.onClickMinimap", "click moduleBack.onClick", "wait 1",
+			"click modulePlay.onClick", "wait 2", "click moduleTutorials.onClickForceCloseUpgrades", "wait 2");
+		Assert.StartsWith("location=InGame", next());
+		Car car = CarManager.pCarLoaded;
+		UIHUD hud = ui.moduleHUD;
+		Game.run("click moduleHUD.onPressGas", "wait 10");
+		Assert.True(Score.getDistance() > 100);
+		Assert.True(Minimap.pThis.gameObject.activeSelf);
+		Assert.True(Vector3.Distance(car.transform.position, World.mMiddleDiscrete.get(car.getClosestSegPointBodyIndex())) < 5f);
+		Assert.Equal(Util.getDistanceFormatted(Score.getDistance()), hud.textDistance.text);
+		Assert.Equal(((int)(car.getCurrentSpeed() * Defines.fFakeSpeedFactor)).ToString(), hud.textSpeed.text);
+		Assert.True(car.getFuel() < car.getFuelMax() && hud.fuelBar.sizeDelta.x > 0f);
+
+		// The brake stops the car.
+		Game.run("click moduleHUD.onReleaseGas", "click moduleHUD.onPressBrake", "wait 2");
+		int d = Score.getDistance();
+		Assert.Equal(0f, car.getCurrentSpeed());
+		Game.run("wait 1");
+		Assert.Equal(d, Score.getDistance());
+
+		// On: checkpoints give coins, curves taken too fast damage the car.
+		Game.run("click moduleHUD.onReleaseBrake", "click moduleHUD.onPressGas", "wait 30", "click moduleHUD.onReleaseGas", "click moduleHUD.onPressBrake", "wait 2");
+		Assert.True(Score.getEarnedInRun() > 0);
+		Assert.Equal(Score.getEarnedInRun().ToString(), hud.textCoins.text);
+		Assert.True(car.getHealth() < car.getHealthMax());
+		Assert.Equal(car.getHealth() / car.getHealthMax(), hud.damageBar.localScale.x, 3);
+	}
+
+	[Fact]
+	public void PauseHoldsTheRaceUntilResumedByButtonOrKeysAndQuitEndsIt()
+	{
+		race();
+		// While the pedals hint hides the pause button, Escape does nothing.
+		Assert.StartsWith("location=InGame", Game.run("click moduleHUD.onPressGas", "key Escape"));
+		Game.run("wait 10");
+		Assert.StartsWith("location=Pause", Game.run("click moduleHUD.onClickPause"));
+		int d = Score.getDistance();
+		Game.run("wait 2");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(d, Score.getDistance());
+		Assert.False(UIHUD.bGasPressed);
+		Assert.StartsWith("location=InGame", Game.run("click modulePlay.onClick", "wait 1"));
+		Assert.True(Score.getDistance() > d);
+		Assert.StartsWith("location=Pause", Game.run("key Escape", "wait 1"));
+		Assert.StartsWith("location=InGame", Game.run("key Escape", "wait 1"));
+		Assert.StartsWith("location=Pause", Game.run("key Menu", "wait 1"));
+		Assert.StartsWith("location=InGame", Game.run("key Home", "wait 1"));
+
+		// Quit, like every button, is ignored while the pause screen still animates in.
+		Game.run("click moduleHUD.onClickPause", "click modulePause.onClickQuit");
+		Assert.Equal(Score.DeathMode.None, Score.getDeathMode());
+		Assert.StartsWith("location=Result", Game.run("wait 1", "click modulePause.onClickQuit", "wait 1"));
+		Assert.Equal(Score.DeathMode.Quit, Score.getDeathMode());
+	}
+
+	[Fact]
+	public void OutOfFuelEndsTheRunThroughTheAdToTheResultAndContinueGoesThroughTheRateOfferToTheGarage()
+	{
+		Assert.StartsWith("location=OfferAds", race("adsExplainedCupsBeforeFirstScreen", "0", "adsExplainedSecsBeforeAdsExplained", "0",
+			"rateCupsBeforeFirstShow", "1", "cupDistancesLevel01", "1, 06, 08, 08, 14, 10, 13, 14, 17, 23"));
+		Game.run("click moduleAds.onClickClose", "wait 3", "click moduleHUD.onPressGas");
+		Car car = CarManager.pCarLoaded;
+		bool empty_moving = false;
+		while (Score.getDeathMode() == Score.DeathMode.None)
 		{
-			string s = Game.run("wait 1");
-			Car c = CarManager.pCarLoaded;
-			o.WriteLine(UnityEngine.Time.time + " " + s + " dist=" + Score.getDistance() + " spd=" + c.getCurrentSpeed() + " hp=" + c.getHealth() + " death=" + Score.getDeathMode() + " dmg=" + UIManager.pThis.moduleHUD.damage.gameObject.activeSelf + " fuel=" + UIManager.pThis.moduleHUD.fuel.gameObject.activeSelf+ " dmgbar=" + UIManager.pThis.moduleHUD.damageBar.localScale.x);
-			if (i == 3) { Game.run("click moduleHUD.onReleaseGas", "click moduleHUD.onPressBrake", "wait 1"); o.WriteLine("brake spd=" + CarManager.pCarLoaded.getCurrentSpeed()); Game.run("click moduleHUD.onReleaseBrake", "click moduleHUD.onPressGas"); }
-			if (s.Contains("Result")) break;
+			empty_moving |= car.getFuel() == 0f && car.getCurrentSpeed() > Defines.fOutOfFuelSpeedBelowDeath;
+			Game.run("wait 0.02");
 		}
+		// Empty, the car rolls on; the run ends once it has nearly stopped.
+		Assert.True(empty_moving);
+		Assert.Equal(Score.DeathMode.OutOfFuel, Score.getDeathMode());
+		Assert.True(Score.hasWonCupThisRun());
+		int coins = Profile.getCoins(), earned = Score.getEarnedInRun();
+		Assert.True(earned > 0);
+
+		// The death delay keeps the race with its fuel bar, then the interstitial comes before the result.
+		Assert.StartsWith("location=InGame", Game.run("wait 3.4"));
+		Assert.True(ui.moduleHUD.fuel.gameObject.activeSelf && !ui.moduleHUD.pause.gameObject.activeSelf);
+		Assert.StartsWith("location=Result", Game.run("wait 0.4"));
+		Assert.Contains("[Ads] ShowAdForZoneID: Interstitial", ServiceStandIn.mLog);
+		int ad = Prices.getWatchRewardAmount_Interstitial();
+		Game.run("wait 10");
+		UIResult r = ui.moduleResult;
+		Assert.Equal(Util.getDistanceFormatted(Score.getDistance()), r.reached.text);
+		Assert.Equal(Strings.sNewBest, r.best.text);
+		Assert.Equal(Score.getDistance(), Profile.mItemLevel[0].getBest());
+		Assert.Equal(KitUtil.getNumberFormattedPlus(earned + ad), r.earned.text);
+		Assert.True(Profile.hasCup(0, 0));
+		Assert.Equal(Strings.getRewardMessageCupWon(true), AfterRunRewardInfo.sMessage[0]);
+		Assert.Equal(coins + earned + ad + Prices.getCupReward(earned), Profile.getCoins());
+
+		Assert.StartsWith("location=Rate", Game.run("click modulePlay.onClick", "wait 2"));
+		Assert.StartsWith("location=Garage", Game.run("click modulePlay.onClick", "wait 2"));
+	}
+
+	[Fact]
+	public void TheResultWatchAddsTheAdsCoinsAndDoubleCoinsBoughtDoublesTheNextRunsCheckpoints()
+	{
+		race("checkpointCoinsBase", "1");
+		Assert.StartsWith("location=Result", quitAfter("25"));
+		UIResult r = ui.moduleResult;
+		int earned = Score.getEarnedInRun(), coins = Profile.getCoins(), ad = Prices.getWatchRewardAmount_OnDemand();
+		Assert.True(earned > 0);
+		Assert.Equal("+" + earned, r.earned.text);
+		Assert.Equal("+" + ad, r.watchAmount.text);
+		Assert.Contains("modulePopupAdReward", Game.run("click moduleResult.onClickWatch", "wait 3"));
+		Assert.Equal("+" + ad, ui.modulePopupAdReward.amount.text);
+		Assert.Equal(coins + ad, Profile.getCoins());
+		Assert.Equal("+" + (earned + ad), r.earned.text);
+
+		// Billing answers unpaid; a paid answer (faked) turns double coins on in the result at once.
+		Assert.Contains("moduleConfirm", Game.run("click moduleResult.onClickDoubleCoins", "wait 1"));
+		Assert.Equal(Strings.sIAPFailure, ui.moduleConfirm.textMessageAlone.text);
+		Assert.True(r.buttonDoubleCoins.gameObject.activeSelf && !Profile.isDoubleCoinsOn());
+		GoogleIABManager.purchaseSucceededEvent(new GooglePurchase { productId = Profile.mItemDoubleCoins.getIAPID(), developerPayload = "nonconsume" });
+		Assert.False(r.buttonDoubleCoins.gameObject.activeSelf);
+		Assert.Contains(Strings.sOn, r.doubleCoinsActive.text);
+		Game.run("click moduleConfirm.onClickYes", "wait 2", "click moduleResult.onClickForceEnd", "wait 3");
+		next();
+		Game.run("click moduleHUD.onPressGas", "wait 25");
+		Assert.Equal(2 * earned, Score.getEarnedInRun());
 	}
 }
