@@ -69,7 +69,7 @@ public static class Scenes
 		ui.moduleProgress.progressLevels = new UIProgressLevel[VRLevelInfo.nLevels];
 		for (int i = 0; i < VRLevelInfo.nLevels; i++)
 		{
-			ui.moduleProgress.progressLevels[i] = (UIProgressLevel)child(ui.moduleProgress, "level " + i, typeof(UIProgressLevel)).GetComponent<UIProgressLevel>();
+			ui.moduleProgress.progressLevels[i] = child(ui.moduleProgress, "level " + i, typeof(UIProgressLevel)).GetComponent<UIProgressLevel>();
 			fill(ui.moduleProgress.progressLevels[i], 1);
 		}
 		// The pop-ups start hidden in the scene; each shows itself when asked. So do the race's HUD and hints: shown
