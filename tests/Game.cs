@@ -49,9 +49,15 @@ public static class Game
 	public static string startAtMain(bool under_age_ = false)
 	{
 		start(null, under_age_);
-		run("wait 14", "click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit", "wait 3");
+		quitFirstRace();
 		start(sPrefs, under_age_);
 		return run("wait 6");
+	}
+
+	/// The first race of a first launch, quit from the pause screen: the garage, with the upgrades hint.
+	public static string quitFirstRace()
+	{
+		return run("wait 14", "click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit", "wait 8");
 	}
 
 	/// Runs the example's commands, one a line; returns the last status line. Fails on a logged exception.

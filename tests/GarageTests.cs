@@ -177,15 +177,21 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void RestoreOnAndroidIsTheInventoryAnswer()
+	public void RestoreOnAndroidIsTheInventoryAnswerGivingOwnedItemsOnceAndConsumingCoinPacks()
 	{
 		Game.startAtMain();
 		Game.run("click moduleSettings.onClick", "wait 1", "click moduleSettingsOpen.onClickRestore", "wait 1");
 		Assert.False(ui.moduleSettingsOpen.buttonRestorePurchases.gameObject.activeSelf);
 		Assert.DoesNotContain("Billing] purchase", Game.mLog.ToString());
 		ShopTests.inventory(Profile.mItemNoAds.getIAPID());
+		ShopTests.inventory(Profile.mItemNoAds.getIAPID());
 		Game.run("wait 1");
 		Assert.False(Profile.mItemNoAds.isLocked());
 		Assert.False(Profile.canDisplayStaticAds());
+		Assert.Equal(1, Profile.getIAPsMade());
+		ShopTests.inventory(Profile.mItemCoinPack[0].getIAPID());
+		Game.run("wait 1");
+		Assert.Contains("consumeProduct: " + Profile.mItemCoinPack[0].getIAPID(), Game.mLog.ToString());
+		Assert.Equal(0, Profile.getCoins());
 	}
 }

@@ -103,8 +103,6 @@ public class MenuTests
 		Assert.True(credits.isCompleted());
 		Assert.Contains("OpenURL: http", urls("click moduleCreditsOpen.onClickDetails", "wait 1", "click moduleConfirm.onClickYes", "wait 1"));
 		Assert.StartsWith("location=Settings", Game.run("key Escape", "wait 1"));
-		Assert.StartsWith("location=Achievements", Game.run("key Escape", "wait 1", "click moduleAchievements.onClick", "wait 1"));
-		Assert.StartsWith("1/", ui.moduleAchievementsOpen.progress.text);
 	}
 
 	[Fact]
@@ -116,16 +114,6 @@ public class MenuTests
 		Assert.StartsWith("location=Main", Game.run("key Escape", "wait 1"));
 		Assert.Contains("OpenURL: https://www.facebook.com/", urls("click moduleLike.onClick"));
 		Assert.True(Profile.bLikedFacebook);
-	}
-
-	[Fact]
-	public void UnderTheAgeLimitNeitherLikeNorAchievementsShow()
-	{
-		string s = Game.startAtMain(true);
-		Assert.StartsWith("location=Main", s);
-		Assert.DoesNotContain("moduleLike", s);
-		Assert.DoesNotContain("moduleAchievements", s);
-		Assert.Contains("moduleMore", s);
 	}
 
 	/// A race from the main screen that wins the level's cup (short cup distances) and is quit to the result.

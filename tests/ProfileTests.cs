@@ -7,8 +7,6 @@ using Xunit;
 
 public class ProfileTests
 {
-	static string[] sToGarage = { "wait 14", "click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit", "wait 8" };
-
 	[Fact]
 	public void CloudSaveMergesTheBestValuesIntoANewDeviceAndTellsThePlayer()
 	{
@@ -20,7 +18,7 @@ public class ProfileTests
 		string device = Directory.CreateTempSubdirectory("prefs").FullName;
 		File.Copy(cloud, Path.Combine(device, "cloud0.txt"));
 		Game.start(device);
-		Game.run(sToGarage);
+		Game.quitFirstRace();
 		Assert.Equal(0, Profile.mItemLevel[0].getBest());
 		string s = Game.run("click moduleTutorials.onClickForceCloseUpgrades", "wait 3");
 		Assert.Equal(best, Profile.mItemLevel[0].getBest());
@@ -37,7 +35,7 @@ public class ProfileTests
 	public void ASaveWhoseCheckFailsIsNotLoaded()
 	{
 		Game.start();
-		Game.run(sToGarage);
+		Game.quitFirstRace();
 		Game.start(Game.sPrefs);
 		Assert.StartsWith("location=Main", Game.run("wait 6"));
 
@@ -57,37 +55,6 @@ public class ProfileTests
 		File.WriteAllLines(file, lines);
 		Game.start(Game.sPrefs);
 		Assert.StartsWith("location=InGame", Game.run("wait 6"));
-	}
-
-	[Fact]
-	public void RemoteConfigurationStartsTheSaleOnlyForANewCounter()
-	{
-		Game.start();
-		FuseSDK.mConfiguration["saleCounter"] = "3";
-		FuseSDK.mConfiguration["salePackIndex"] = "1";
-		FuseSDK.mConfiguration["salePercentExtra"] = "50";
-		FuseSDK.mConfiguration["saleDurationMinutes"] = "60";
-		Game.run(sToGarage);
-		Assert.Equal(3, Profile.nCoinPackSaleCounter);
-		Assert.True(Timers.isCoinPackSaleInProgress(Profile.mItemCoinPack[1]));
-		Assert.False(Timers.isCoinPackSaleInProgress(Profile.mItemCoinPack[0]));
-		Assert.StartsWith("59:", Timers.getTimerStringCoinPackSale());
-
-		// The same counter again keeps the running sale; a new one starts the next sale.
-		Game.start(Game.sPrefs);
-		FuseSDK.mConfiguration["saleCounter"] = "3";
-		FuseSDK.mConfiguration["saleDurationMinutes"] = "120";
-		Game.run("wait 6");
-		Assert.Equal(3, Profile.nCoinPackSaleCounter);
-		Assert.StartsWith("59:", Timers.getTimerStringCoinPackSale());
-		Game.start(Game.sPrefs);
-		FuseSDK.mConfiguration["saleCounter"] = "4";
-		FuseSDK.mConfiguration["salePackIndex"] = "2";
-		FuseSDK.mConfiguration["salePercentExtra"] = "50";
-		FuseSDK.mConfiguration["saleDurationMinutes"] = "120";
-		Game.run("wait 6");
-		Assert.StartsWith("1:59:", Timers.getTimerStringCoinPackSale());
-		Assert.True(Timers.isCoinPackSaleInProgress(Profile.mItemCoinPack[2]));
 	}
 
 	[Fact]

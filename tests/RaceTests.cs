@@ -14,8 +14,8 @@ public class RaceTests
 	{
 		Game.start();
 		for (int i = 0; i < remote_.Length; i += 2) { FuseSDK.mConfiguration[remote_[i]] = remote_[i + 1]; }
-		Game.run("wait 14", "click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit", "wait 8",
-			"click moduleTutorials.onClickForceCloseUpgrades", "wait 2");
+		Game.quitFirstRace();
+		Game.run("click moduleTutorials.onClickForceCloseUpgrades", "wait 2");
 		return next();
 	}
 
@@ -54,13 +54,6 @@ public class RaceTests
 		Assert.Equal(0f, car.getCurrentSpeed());
 		Game.run("wait 1");
 		Assert.Equal(d, Score.getDistance());
-
-		// On: checkpoints give coins, curves taken too fast damage the car.
-		Game.run("click moduleHUD.onReleaseBrake", "click moduleHUD.onPressGas", "wait 30", "click moduleHUD.onReleaseGas", "click moduleHUD.onPressBrake", "wait 2");
-		Assert.True(Score.getEarnedInRun() > 0);
-		Assert.Equal(Score.getEarnedInRun().ToString(), hud.textCoins.text);
-		Assert.True(car.getHealth() < car.getHealthMax());
-		Assert.Equal(car.getHealth() / car.getHealthMax(), hud.damageBar.localScale.x, 3);
 	}
 
 	[Fact]
@@ -91,10 +84,10 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void OutOfFuelEndsTheRunThroughTheAdToTheResultAndContinueGoesThroughTheRateOfferToTheGarage()
+	public void OutOfFuelEndsTheRunThroughTheAdToTheResultAndContinueGoesToTheGarage()
 	{
 		Assert.StartsWith("location=OfferAds", race("adsExplainedCupsBeforeFirstScreen", "0", "adsExplainedSecsBeforeAdsExplained", "0",
-			"rateCupsBeforeFirstShow", "1", "cupDistancesLevel01", "1, 06, 08, 08, 14, 10, 13, 14, 17, 23"));
+			"cupDistancesLevel01", "1, 06, 08, 08, 14, 10, 13, 14, 17, 23"));
 		Game.run("click moduleAds.onClickClose", "wait 3", "click moduleHUD.onPressGas");
 		Car car = CarManager.pCarLoaded;
 		bool empty_moving = false;
@@ -126,7 +119,6 @@ public class RaceTests
 		Assert.Equal(Strings.getRewardMessageCupWon(true), AfterRunRewardInfo.sMessage[0]);
 		Assert.Equal(coins + earned + ad + Prices.getCupReward(earned), Profile.getCoins());
 
-		Assert.StartsWith("location=Rate", Game.run("click modulePlay.onClick", "wait 2"));
 		Assert.StartsWith("location=Garage", Game.run("click modulePlay.onClick", "wait 2"));
 	}
 

@@ -27,6 +27,8 @@ public class ScoreTests
 			fuel = car.getFuel();
 		}
 		Assert.Equal(new int[] { 1, 6, 11, 11 }, gains);
+		Game.run("click moduleHUD.onReleaseGas", "click moduleHUD.onPressBrake", "wait 2");
+		Assert.Equal(KitUtil.getNumberFormatted(Score.getEarnedInRun()), ui.moduleHUD.textCoins.text);
 	}
 
 	[Fact]
@@ -34,9 +36,12 @@ public class ScoreTests
 	{
 		RaceTests.race("carImpactHealthMax", "100");
 		Game.run("click moduleHUD.onPressGas");
+		Car car = CarManager.pCarLoaded;
+		while (car.getHealth() == car.getHealthMax()) { Game.run("wait 0.1"); }
+		Assert.Equal(car.getHealth() / car.getHealthMax(), ui.moduleHUD.damageBar.localScale.x, 3);
 		while (Score.getDeathMode() == Score.DeathMode.None) { Game.run("wait 0.1"); }
 		Assert.Equal(Score.DeathMode.Explosion, Score.getDeathMode());
-		Assert.True(CarManager.pCarLoaded.getHealth() <= 0f);
+		Assert.True(car.getHealth() <= 0f);
 		Assert.False(UIHUD.bGasPressed);
 		Assert.StartsWith("location=InGame", Game.run("wait 2.6"));
 		Assert.True(ui.moduleHUD.damage.gameObject.activeSelf && !ui.moduleHUD.fuel.gameObject.activeSelf);

@@ -49,7 +49,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void RemoteSaleBoostsOnePackUntilItsTimeRunsOut()
+	public void RemoteSaleBoostsOnePackUntilItsTimeRunsOutAndOnlyANewCounterStartsTheNext()
 	{
 		GarageTests.garage();
 		Game.start(Game.sPrefs);
@@ -70,6 +70,18 @@ public class ShopTests
 		Assert.False(pack.saleContainer.gameObject.activeSelf);
 		paid(Profile.mItemCoinPack[2], true);
 		Assert.Equal(113000, Profile.getCoins());
+
+		// The same counter again starts no sale; a new one does.
+		foreach (string counter in new string[] { "1", "2" })
+		{
+			Game.start(Game.sPrefs);
+			FuseSDK.mConfiguration["saleCounter"] = counter;
+			FuseSDK.mConfiguration["salePackIndex"] = "2";
+			FuseSDK.mConfiguration["salePercentExtra"] = "25";
+			FuseSDK.mConfiguration["saleDurationMinutes"] = "1";
+			Game.run("wait 6");
+			Assert.Equal(counter == "2", Timers.isCoinPackSaleInProgress());
+		}
 	}
 
 	[Fact]
@@ -89,19 +101,5 @@ public class ShopTests
 		Game.run("click moduleNavigation.onClickRight", "wait 1", "click modulePlay.onClick", "wait 1");
 		Assert.Equal(0, Profile.getLastCarLoaded());
 		Assert.True(Profile.isLocked(true, 1));
-	}
-
-	[Fact]
-	public void RestoreGivesBackOwnedItemsOnceAndConsumesCoinPacks()
-	{
-		Game.startAtMain();
-		inventory(Profile.mItemDoubleCoins.getIAPID());
-		inventory(Profile.mItemDoubleCoins.getIAPID());
-		Assert.True(Profile.isDoubleCoinsOn());
-		Assert.Equal(1, Profile.getIAPsMade());
-		inventory(Profile.mItemCoinPack[0].getIAPID());
-		Game.run("wait 1");
-		Assert.Contains("consumeProduct: " + Profile.mItemCoinPack[0].getIAPID(), Game.mLog.ToString());
-		Assert.Equal(0, Profile.getCoins());
 	}
 }

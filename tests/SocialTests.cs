@@ -6,25 +6,15 @@ using Xunit;
 
 public class SocialTests
 {
-	static readonly string[] sToGarage = { "wait 14", "click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit", "wait 8" };
 	static readonly string[] sRaceToResult = { "click modulePlay.onClick", "wait 3", "click modulePlay.onClick", "wait 3", "click moduleHUD.onPressGas", "wait 5",
 		"click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit", "wait 5" };
-
-	/// A later launch: the first one quits its first race (the profile then has the pedals shown).
-	public static string later(bool under_age_ = false)
-	{
-		Game.start(null, under_age_);
-		Game.run(sToGarage);
-		Game.start(Game.sPrefs, under_age_);
-		return Game.run("wait 6");
-	}
 
 	/// The first launch up to the garage, the upgrades hint closed, then a race quit after a few
 	/// seconds of gas: the result screen.
 	public static string toResult(bool under_age_ = false)
 	{
 		Game.start(null, under_age_);
-		Game.run(sToGarage);
+		Game.quitFirstRace();
 		Game.run("click moduleTutorials.onClickForceCloseUpgrades", "wait 2");
 		return Game.run(sRaceToResult);
 	}
@@ -37,7 +27,7 @@ public class SocialTests
 	[Fact]
 	public void UnderAgeBootLeavesFacebookAndGameServicesOff()
 	{
-		string s = later(true);
+		string s = Game.startAtMain(true);
 		Assert.StartsWith("location=Main", s);
 		Assert.DoesNotContain("moduleLike", s);
 		Assert.DoesNotContain("moduleAchievements", s);
@@ -100,7 +90,7 @@ public class SocialTests
 	[Fact]
 	public void AnAchievementCompletedSignedOutIsUnlockedWhenThePlayerSignsIn()
 	{
-		Assert.StartsWith("location=Main", later());
+		Assert.StartsWith("location=Main", Game.startAtMain());
 		Assert.False(PluginGameServices.isAuthenticated());
 		Game.run("click moduleSettings.onClick", "wait 1", "click moduleSettingsOpen.onClickCredits", "wait 1",
 			"click moduleBack.onClick", "wait 1", "click moduleBack.onClick", "wait 1");
