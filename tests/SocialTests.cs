@@ -74,6 +74,13 @@ public class SocialTests
 		Game.run("click moduleResult.onClickInvite", "click moduleResult.onClickShare");
 		Assert.True(logged("[Facebook] AppInvite: ") && logged("[Facebook] ShareLink: "));
 
+		// The SDK keeps the login: a relaunch counts it for the session and reads the friends again.
+		Game.start(Game.sPrefs);
+		Game.run("wait 6");
+		r = UIManager.pThis.moduleResult;
+		Assert.True(PluginFB.isLoggedInAndHasPermissionsThisGameSession());
+		Assert.Equal("Player", r.mLeaderboardEntriesFriends[0].username.text);
+
 		// The player logs out of Facebook outside the game: the friends tab asks for a login again.
 		FB.IsLoggedIn = false;
 		Game.run("click moduleResult.onClickFriends", "wait 1");
@@ -95,6 +102,11 @@ public class SocialTests
 		Assert.Equal("Player", r.mLeaderboardEntriesGlobal[0].username.text);
 		Assert.Equal(1, PluginGameServices.mScoresInfo[0].rank_me);
 		Assert.Equal("Player", UIManager.pThis.moduleLevels.mLeaderboardEntries[0].username.text);
+
+		// The service keeps the score: a relaunch signs in and the level card shows the rank.
+		Game.start(Game.sPrefs);
+		Assert.StartsWith("location=Levels", Game.run("wait 6", "click modulePlay.onClick", "wait 1", "click modulePlay.onClick", "wait 1"));
+		Assert.Equal("#1", UIManager.pThis.moduleLevels.getUILevel(0).worldRank.text);
 	}
 
 	[Fact]
@@ -112,6 +124,12 @@ public class SocialTests
 		Assert.True(logged("[GameServices] unlockAchievement: ACHIEVEMENT_ID_MISC_CREDITS, new=True"));
 		Assert.Contains("moduleConfirm", s);
 		Assert.Equal(Strings.sGoogleLogin, UIManager.pThis.moduleConfirm.textMessageAlone.text);
+
+		// The service keeps it: after a relaunch and a sign-in its dashboard lists it unlocked.
+		Game.start(Game.sPrefs);
+		Game.run("wait 6", "click moduleAchievements.onClick", "wait 1", "click moduleAchievementsOpen.onClickGameServices", "wait 2",
+			"click moduleAchievementsOpen.onClickGameServices", "wait 1");
+		Assert.True(logged("[GameServices] showAchievements: 1 unlocked"));
 	}
 
 	[Fact]

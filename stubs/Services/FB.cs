@@ -1,8 +1,10 @@
-// Stands in for the Facebook SDK: one local user logs in and grants the permissions asked for; the scores
+// Stands in for the Facebook SDK: one local user logs in and grants the permissions asked for, and stays
+// logged in at later launches, as the SDK keeps its login (a file in the profile folder); the scores
 // posted are kept and read back as the friends' scores (the local user is the only friend who plays);
 // pictures are blank (missing art); invites and shares are logged.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public static class FB
@@ -11,6 +13,7 @@ public static class FB
 	public static bool IsLoggedIn;
 	public static string UserId = string.Empty;
 
+	const string sLoginFile = "facebook.txt";
 	static List<string> mPermissions = new List<string>();
 	// user id -> name, score
 	static Dictionary<string, string> mNames = new Dictionary<string, string> { { "100001", "Player" } };
@@ -19,7 +22,18 @@ public static class FB
 	public static void Init(Action on_init_)
 	{
 		ServiceStandIn.log("Facebook", "Init");
-		ServiceStandIn.later(() => { IsInitialized = true; on_init_(); });
+		ServiceStandIn.later(() =>
+		{
+			// The login of an earlier launch: user id, permissions.
+			foreach (string[] l in ServiceStandIn.readLines(sLoginFile))
+			{
+				IsLoggedIn = true;
+				UserId = l[0];
+				mPermissions = new List<string>(l[1].Split(','));
+			}
+			IsInitialized = true;
+			on_init_();
+		});
 	}
 
 	/// Answers on_result_ with null (no error) once the local user is logged in.
@@ -31,6 +45,7 @@ public static class FB
 			IsLoggedIn = true;
 			UserId = "100001";
 			mPermissions = new List<string>(permissions_.Split(','));
+			File.WriteAllText(ServiceStandIn.getFile(sLoginFile), UserId + "\t" + permissions_);
 			on_result_(null);
 		});
 	}

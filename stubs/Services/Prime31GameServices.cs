@@ -1,11 +1,12 @@
 // Stands in for the game-services plugin (Prime31 PlayGameServices): one local player signs in; submitted
-// scores and achievements are kept here and answered back through GPGManager's events, ranks
-// computed from what was submitted; an achievement the game names while signed out is known to
-// the service, still locked (time 0), as the service lists every achievement of the game. It also
-// holds the cloud copy of the save (one string per key), kept in a file beside the PlayerPrefs file
-// (folder from PLAYERPREFS_DIR, default ./prefs) so a later launch finds it.
+// scores and achievements are kept and answered back through GPGManager's events, ranks computed
+// from what was submitted; an achievement the game names while signed out is known to the service,
+// still locked (time 0), as the service lists every achievement of the game. It also holds the
+// cloud copy of the save (one string per key). All of it lives on the service's side, so it is kept
+// in files beside the PlayerPrefs file (ServiceStandIn.getFile) and a later launch finds it.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace Prime31
@@ -81,9 +82,42 @@ namespace Prime31
 		// achievement id -> time unlocked, 0 while locked
 		static Dictionary<string, double> mAchievements = new Dictionary<string, double>();
 
+		const string sScoresFile = "gamescores.txt", sAchievementsFile = "achievements.txt";
+
 		public static void init(string client_id_, bool request_app_state_, bool fetch_metadata_, bool show_popups_)
 		{
 			ServiceStandIn.log("GameServices", "init");
+			// What earlier launches sent: leaderboard, player, score; achievement, time.
+			foreach (string[] l in ServiceStandIn.readLines(sScoresFile))
+			{
+				if (!mScores.ContainsKey(l[0]))
+				{
+					mScores[l[0]] = new Dictionary<string, long>();
+				}
+				mScores[l[0]][l[1]] = long.Parse(l[2]);
+			}
+			foreach (string[] l in ServiceStandIn.readLines(sAchievementsFile))
+			{
+				mAchievements[l[0]] = double.Parse(l[1], CultureInfo.InvariantCulture);
+			}
+		}
+
+		static void save()
+		{
+			List<string> scores = new List<string>(), achievements = new List<string>();
+			foreach (KeyValuePair<string, Dictionary<string, long>> b in mScores)
+			{
+				foreach (KeyValuePair<string, long> s in b.Value)
+				{
+					scores.Add(b.Key + "\t" + s.Key + "\t" + s.Value);
+				}
+			}
+			foreach (KeyValuePair<string, double> a in mAchievements)
+			{
+				achievements.Add(a.Key + "\t" + a.Value.ToString(CultureInfo.InvariantCulture));
+			}
+			File.WriteAllLines(ServiceStandIn.getFile(sScoresFile), scores);
+			File.WriteAllLines(ServiceStandIn.getFile(sAchievementsFile), achievements);
 		}
 
 		public static void authenticate()
@@ -122,6 +156,7 @@ namespace Prime31
 				if (!mAchievements.ContainsKey(id_))
 				{
 					mAchievements[id_] = 0;
+					save();
 				}
 				GPGManager.unlockFailed(id_, sNotSignedIn);
 				return;
@@ -130,6 +165,7 @@ namespace Prime31
 			if (is_new)
 			{
 				mAchievements[id_] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+				save();
 			}
 			ServiceStandIn.log("GameServices", "unlockAchievement: " + id_ + ", new=" + is_new);
 			GPGManager.unlocked(id_, is_new);
@@ -162,6 +198,7 @@ namespace Prime31
 			if (best)
 			{
 				board[mPlayer.playerId] = score_;
+				save();
 			}
 			ServiceStandIn.log("GameServices", "submitScore: " + leaderboard_id_ + " " + score_ + ", best=" + best);
 			GPGManager.submitted(leaderboard_id_, new Dictionary<string, object> { { "newBest", best } });
@@ -211,8 +248,7 @@ namespace Prime31
 
 		static string getCloudFile(int key_)
 		{
-			string dir = Environment.GetEnvironmentVariable("PLAYERPREFS_DIR");
-			return Path.Combine(string.IsNullOrEmpty(dir) ? "prefs" : dir, "cloud" + key_ + ".txt");
+			return ServiceStandIn.getFile("cloud" + key_ + ".txt");
 		}
 
 		/// Answers with the stored string (empty when there is none) through loadCloudDataForKeySucceededEvent.
@@ -234,9 +270,7 @@ namespace Prime31
 				return;
 			}
 			ServiceStandIn.log("GameServices", "updateCloudDataForKey: " + key_ + ", " + data_.Length + " chars");
-			string file = getCloudFile(key_);
-			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
-			File.WriteAllText(file, data_);
+			File.WriteAllText(getCloudFile(key_), data_);
 		}
 
 		public static void deleteCloudDataForKey(int key_)

@@ -1,8 +1,10 @@
 // Stands in for the asynchronous side of the outside services (billing, game services, ads, Facebook,
 // age gate, tracking, analytics): a record of what they were told, and answers that arrive on a later
-// frame, as the real services call back after the request returns.
+// frame, as the real services call back after the request returns; and the files in which they keep
+// what lives on their side, beside the PlayerPrefs file (folder from PLAYERPREFS_DIR, default ./prefs).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public static class ServiceStandIn
@@ -18,6 +20,30 @@ public static class ServiceStandIn
 		string s = "[" + service_ + "] " + msg_;
 		mLog.Add(s);
 		Debug.Log(s);
+	}
+
+	/// The file name_ in the profile folder, its folder created.
+	public static string getFile(string name_)
+	{
+		string dir = Environment.GetEnvironmentVariable("PLAYERPREFS_DIR");
+		dir = string.IsNullOrEmpty(dir) ? "prefs" : dir;
+		Directory.CreateDirectory(dir);
+		return Path.Combine(dir, name_);
+	}
+
+	/// The lines of the file name_ in the profile folder, split at tabs; none when there is no file.
+	public static List<string[]> readLines(string name_)
+	{
+		string file = getFile(name_);
+		List<string[]> list = new List<string[]>();
+		if (File.Exists(file))
+		{
+			foreach (string l in File.ReadAllLines(file))
+			{
+				list.Add(l.Split('\t'));
+			}
+		}
+		return list;
 	}
 
 	/// Runs a_ at the end of the next frame.
