@@ -38,6 +38,10 @@ public static class Game
 		sPrefs = prefs_ ?? Directory.CreateTempSubdirectory("prefs").FullName;
 		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", sPrefs);
 		Environment.SetEnvironmentVariable("AGE_GATE_UNDER_LIMIT", under_age_ ? "1" : null);
+		Environment.SetEnvironmentVariable("REMOTE_CONFIG_FILE", null);
+		// The tests' device is an 8-core phone, whatever machine runs them.
+		Environment.SetEnvironmentVariable("DEVICE_CORES", "8");
+		Environment.SetEnvironmentVariable("DEVICE_MEMORY_MB", null);
 		mLog = new StringWriter();
 		Console.SetError(mLog);
 		Scenes.register();

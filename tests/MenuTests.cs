@@ -200,10 +200,11 @@ public class MenuTests
 	public void GraphicsByDeviceAndTheFPSDisplay()
 	{
 		Game.startAtMain();
-		// An 8-core phone: the high preset; a portrait 720 wide screen keeps its resolution.
+		// An 8-core phone: the high preset; its 16:9 landscape screen is lowered to 1024 wide.
 		Assert.Equal(4, GraphicsSettings.nWorldPieces);
 		Assert.Equal(600f, GameCamera.pThis.pCamera.farClipPlane);
-		Assert.Equal(720, Screen.width);
+		Assert.Equal(576, Screen.height);
+		Assert.Equal(1.05f, UIDefines.fScaleGameTitle1);
 		Assert.False(ui.debug_FPSText.gameObject.activeSelf);
 		DebugInfo.bDebugWindow = true;
 		race();
@@ -211,6 +212,13 @@ public class MenuTests
 		Assert.True(ui.debug_FPSText.gameObject.activeSelf);
 		Assert.StartsWith("FPS now: ", ui.debug_FPSText.text);
 		Assert.Equal(Device.Performance.High, GraphicsSettings.mPropsChance);
+
+		// A dual-core phone: the mid preset.
+		Game.start(Game.sPrefs);
+		Environment.SetEnvironmentVariable("DEVICE_CORES", "2");
+		Game.run("wait 6");
+		Assert.Equal(3, GraphicsSettings.nWorldPieces);
+		Assert.Equal(220f, GameCamera.pThis.pCamera.farClipPlane);
 	}
 
 	[Fact]

@@ -1,6 +1,8 @@
 // The rules under the garage and shop jobs: prices, locks, sale amounts, and what billing's answers do. Billing
 // always answers unpaid; a paid answer is faked here alone, by invoking the billing manager's events.
+using System;
 using System.Collections.Generic;
+using System.IO;
 using Prime31;
 using Xunit;
 
@@ -53,10 +55,9 @@ public class ShopTests
 	{
 		GarageTests.garage();
 		Game.start(Game.sPrefs);
-		FuseSDK.mConfiguration["saleCounter"] = "1";
-		FuseSDK.mConfiguration["salePackIndex"] = "2";
-		FuseSDK.mConfiguration["salePercentExtra"] = "25";
-		FuseSDK.mConfiguration["saleDurationMinutes"] = "1";
+		string file = Path.Combine(Game.sPrefs, "remote.txt");
+		File.WriteAllLines(file, new string[] { "saleCounter=1", "salePackIndex=2", "salePercentExtra=25", "saleDurationMinutes=1" });
+		Environment.SetEnvironmentVariable("REMOTE_CONFIG_FILE", file);
 		Game.run("wait 6", "click modulePlay.onClick", "wait 1", "click moduleCurrency.onClickBuy", "wait 1");
 		UICoinPack pack = ui.moduleCurrencyOpen.pack2;
 		Assert.True(ui.moduleCurrency.saleContainer.gameObject.activeSelf);

@@ -1,9 +1,11 @@
 // Stands in for the ads and remote-configuration SDK (FuseSDK): once the session starts, every ad zone has
 // an ad; an ad asked for shows at once and closes on the next frame, then reports its reward. The game
-// configuration answers with mConfiguration: no values, unless a test puts some there. Events and
-// purchases are logged.
+// configuration answers with mConfiguration: the `key=value` lines of the file that the setting
+// REMOTE_CONFIG_FILE names, read at the session's start (no values when unset), and what a test puts
+// there. Events and purchases are logged.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 public static class FuseSDK
 {
@@ -19,6 +21,18 @@ public static class FuseSDK
 	{
 		ServiceStandIn.log("Ads", "StartSession");
 		bSessionStarted = true;
+		string file = Environment.GetEnvironmentVariable("REMOTE_CONFIG_FILE");
+		if (!string.IsNullOrEmpty(file))
+		{
+			foreach (string l in File.ReadAllLines(file))
+			{
+				int i = l.IndexOf('=');
+				if (i > 0)
+				{
+					mConfiguration[l.Substring(0, i).Trim()] = l.Substring(i + 1).Trim();
+				}
+			}
+		}
 		ServiceStandIn.later(() => { if (GameConfigurationReceived != null) GameConfigurationReceived(); });
 	}
 

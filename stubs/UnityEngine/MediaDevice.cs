@@ -1,13 +1,15 @@
-// Stands in for the engine's device side: the screen (a phone in portrait, 720x1280, that
-// SetResolution changes), fixed system info of a phone, quality settings, animation curves, and the
-// Java bridge (AndroidJavaClass/AndroidJavaObject) as far as Device.cs reads the display size by it.
+// Stands in for the engine's device side: the screen (a phone held in landscape, as the game runs,
+// 1280x720, that SetResolution changes), system info (this machine's cores and memory unless the
+// settings DEVICE_CORES and DEVICE_MEMORY_MB give the device's), quality settings, animation curves,
+// and the Java bridge (AndroidJavaClass/AndroidJavaObject) as far as Device.cs reads the display size by it.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public static class Screen
 	{
-		public const int nDisplayWidth = 720, nDisplayHeight = 1280;
+		public const int nDisplayWidth = 1280, nDisplayHeight = 720;
 		public static int width { get; private set; } = nDisplayWidth;
 		public static int height { get; private set; } = nDisplayHeight;
 
@@ -20,9 +22,15 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static int processorCount { get { return 8; } }
-		public static int systemMemorySize { get { return 2048; } }
+		public static int processorCount { get { return get("DEVICE_CORES", Environment.ProcessorCount); } }
+		public static int systemMemorySize { get { return get("DEVICE_MEMORY_MB", (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20)); } }
 		public static int graphicsMemorySize { get { return 512; } }
+
+		static int get(string setting_, int machine_)
+		{
+			string s = Environment.GetEnvironmentVariable(setting_);
+			return string.IsNullOrEmpty(s) ? machine_ : int.Parse(s);
+		}
 	}
 
 	public static class QualitySettings
