@@ -54,11 +54,17 @@ public class ShopTests
 	public void RemoteSaleBoostsOnePackUntilItsTimeRunsOutAndOnlyANewCounterStartsTheNext()
 	{
 		GarageTests.garage();
-		Game.start(Game.sPrefs);
 		string file = Path.Combine(Game.sPrefs, "remote.txt");
-		File.WriteAllLines(file, new string[] { "saleCounter=1", "salePackIndex=2", "salePercentExtra=25", "saleDurationMinutes=1" });
-		Environment.SetEnvironmentVariable("REMOTE_CONFIG_FILE", file);
-		Game.run("wait 6", "click modulePlay.onClick", "wait 1", "click moduleCurrency.onClickBuy", "wait 1");
+		// A later launch whose remote configuration holds a sale of pack 2 under counter_.
+		void launch(string counter_)
+		{
+			Game.start(Game.sPrefs);
+			File.WriteAllLines(file, new string[] { "saleCounter=" + counter_, "salePackIndex=2", "salePercentExtra=25", "saleDurationMinutes=1" });
+			Environment.SetEnvironmentVariable("REMOTE_CONFIG_FILE", file);
+			Game.run("wait 6");
+		}
+		launch("1");
+		Game.run("click modulePlay.onClick", "wait 1", "click moduleCurrency.onClickBuy", "wait 1");
 		UICoinPack pack = ui.moduleCurrencyOpen.pack2;
 		Assert.True(ui.moduleCurrency.saleContainer.gameObject.activeSelf);
 		Assert.Equal("+63,000", pack.amountSaleNew.text);
@@ -75,12 +81,7 @@ public class ShopTests
 		// The same counter again starts no sale; a new one does.
 		foreach (string counter in new string[] { "1", "2" })
 		{
-			Game.start(Game.sPrefs);
-			FuseSDK.mConfiguration["saleCounter"] = counter;
-			FuseSDK.mConfiguration["salePackIndex"] = "2";
-			FuseSDK.mConfiguration["salePercentExtra"] = "25";
-			FuseSDK.mConfiguration["saleDurationMinutes"] = "1";
-			Game.run("wait 6");
+			launch(counter);
 			Assert.Equal(counter == "2", Timers.isCoinPackSaleInProgress());
 		}
 	}
