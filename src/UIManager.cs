@@ -1100,7 +1100,6 @@ public class UIManager : MonoBehaviour
 		setLocation(UILocation.InGame);
 
 		moduleVignette.show(UIVignette.Mode.Game, true);
-		Minimap.pThis.show(Profile.bMinimap);
 
 		bShowTipCup		= moduleTutorials.shouldShowTipCup(false);
 		bShowTipChallenge = moduleTutorials.shouldShowTipChallenge();
