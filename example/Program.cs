@@ -1,5 +1,6 @@
 // The start: registers the scenes, loads scene 0 as the engine does, and reads one command a line from
-// standard input (wait SECONDS, click MODULE.METHOD, key NAME, quit), printing the status after each.
+// standard input (wait SECONDS, click MODULE.METHOD, slide MODULE.SLIDER VALUE, key NAME, leave, quit), printing
+// the status after each.
 using System;
 using UnityEngine;
 

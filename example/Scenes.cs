@@ -72,12 +72,44 @@ public static class Scenes
 			ui.moduleProgress.progressLevels[i] = child(ui.moduleProgress, "level " + i, typeof(UIProgressLevel)).GetComponent<UIProgressLevel>();
 			fill(ui.moduleProgress.progressLevels[i], 1);
 		}
-		// The pop-ups start hidden in the scene; each shows itself when asked. So do the race's HUD and hints: shown
-		// while still taken for visible, their first hiding tween would be cut in the same frame and take their parts down.
+		// The race's HUD and hints: each part inside the group that shows and hides it.
+		UIHUD hud = ui.moduleHUD;
+		group(hud, "pedals", "pedalGas", "pedalBrake", "textGas", "textBrake");
+		group(hud, "fuel", "fuelBar+fuelBarImage");
+		group(hud, "distance", "textDistance", "textSpeed", "textCoins");
+		group(hud, "damage", "damageBar+damageBarImage");
+		group(hud, "cup", "textCup");
+		group(hud, "challenge", "textChallenge");
+		group(hud, "newBest", "textNewBest");
+		UITutorials hints = ui.moduleTutorials;
+		group(hints, "pedalLeft", "pedalLeftText");
+		group(hints, "pedalRight", "pedalRightText");
+		group(hints, "upgrade", "upgradeText", "hoverUpgradeArrowLeft+upgradeArrowLeft+upgradeArrowLeftImage",
+			"hoverUpgradeArrowRight+upgradeArrowRight+upgradeArrowRightImage");
+		group(hints, "cup", "cupMessage");
+		group(hints, "unlock", "unlockMessage", "hoverUnlock");
+		group(hints, "tipCup", "tipCupText", "tipCupTextSizer");
+		group(hints, "tipChallenge", "tipChallengeText", "tipChallengeTextSizer");
+		group(hints, "autoSelectCarOrLevelContainer", "autoSelectCarOrLevelContainerToScale");
+		group(hints, "autoSelectCarOrLevelContainerToScale", "autoSelectCarOrLevelText", "autoSelectCarOrLevelTextSizer");
+
+		// The sliders run their change handlers, wired as in the scene; the volume sliders go from 0 to 10.
+		UISettingsOpen settings = ui.moduleSettingsOpen;
+		settings.sliderSound = slider(settings, "sliderSound", 10f, settings.onSliderChangedSound);
+		settings.sliderMusic = slider(settings, "sliderMusic", 10f, settings.onSliderChangedMusic);
+		UICustomizeOpen customize = ui.moduleCustomizeOpen;
+		customize.sliderColor1 = slider(customize, "sliderColor1", 1f, v_ => customize.onChangedColor1());
+		customize.sliderColor2 = slider(customize, "sliderColor2", 1f, v_ => customize.onChangedColor2());
+
+		// The cars: the car's script, and its collider on a rigidbody that the checkpoints' triggers meet.
+		for (int i = 0; i < Defines.nCars; i++)
+		{
+			prefab(Defines.sCarPrefabsPath + i, typeof(Car), typeof(Rigidbody), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4f);
+		}
+
+		// The pop-ups start hidden in the scene; each shows itself when asked.
 		ui.moduleConfirm.gameObject.SetActive(false);
 		ui.moduleReward.gameObject.SetActive(false);
-		ui.moduleHUD.gameObject.SetActive(false);
-		ui.moduleTutorials.gameObject.SetActive(false);
 		foreach (FieldInfo f in typeof(UIManager).GetFields())
 		{
 			if (f.FieldType.IsArray && f.GetValue(ui) == null) { f.SetValue(ui, Array.CreateInstance(f.FieldType.GetElementType(), 0)); }
@@ -98,6 +130,39 @@ public static class Scenes
 		GameObject g = new GameObject(name_, components_);
 		g.transform.SetParent(parent_.transform);
 		return g;
+	}
+
+	/// Puts parts of a module inside its group (both fields of the module): each part is one object under the group,
+	/// "a+b" names fields that share one object. A field already set keeps its object, moved there.
+	static void group(MonoBehaviour m_, string group_, params string[] parts_)
+	{
+		Transform g = part(m_, group_, m_.transform);
+		foreach (string p in parts_) { part(m_, p, g); }
+	}
+
+	static Transform part(MonoBehaviour m_, string names_, Transform parent_)
+	{
+		GameObject g = null;
+		foreach (string n in names_.Split('+'))
+		{
+			FieldInfo f = m_.GetType().GetField(n);
+			Component c = (Component)f.GetValue(m_);
+			if (g == null)
+			{
+				g = c != null ? c.gameObject : new GameObject(n);
+				g.transform.SetParent(parent_, false);
+			}
+			if (c == null) { f.SetValue(m_, typeof(Transform).IsAssignableFrom(f.FieldType) ? g.transform : g.AddComponent(f.FieldType)); }
+		}
+		return g.transform;
+	}
+
+	static UnityEngine.UI.Slider slider(Component parent_, string name_, float max_, Action<float> on_changed_)
+	{
+		UnityEngine.UI.Slider s = child(parent_, name_, typeof(UnityEngine.UI.Slider)).GetComponent<UnityEngine.UI.Slider>();
+		s.maxValue = max_;
+		s.onValueChanged.AddListener(on_changed_);
+		return s;
 	}
 
 	static void trigger(GameObject obj_, string tag_)
@@ -161,15 +226,19 @@ public static class Scenes
 			slide(arg);
 			EngineHost.frame();
 			break;
+		case "leave":
+			EngineHost.leaveAndReturn();
+			EngineHost.frame();
+			break;
 		default:
-			Console.WriteLine("unknown command: " + w[0] + " (wait SECONDS, click MODULE.METHOD, slide MODULE.SLIDER VALUE, key NAME, quit)");
+			Console.WriteLine("unknown command: " + w[0] + " (wait SECONDS, click MODULE.METHOD, slide MODULE.SLIDER VALUE, key NAME, leave, quit)");
 			break;
 		}
 		return !EngineHost.bQuit;
 	}
 
 	/// A button press: calls the public method of the named UIManager module, or of an object it holds
-	/// (e.g. moduleCurrencyOpen.pack0.onClick).
+	/// (e.g. moduleCurrencyOpen.pack0.onClick), or of a list's item (e.g. moduleLevels.list.3.onClickWorldRank).
 	static void click(string target_)
 	{
 		string[] p = target_.Split('.');
@@ -179,7 +248,7 @@ public static class Scenes
 		mi.Invoke(obj, null);
 	}
 
-	/// A slider dragged to a value (e.g. moduleCustomizeOpen.sliderColor1 500); its handler is then clicked.
+	/// A slider dragged to a value (e.g. moduleSettingsOpen.sliderSound 3); the slider runs its change handlers.
 	static void slide(string target_)
 	{
 		string[] w = target_.Split(' ', 2);
@@ -188,12 +257,21 @@ public static class Scenes
 		slider.value = float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture);
 	}
 
-	/// The object that a path of field names from UIManager leads to, the last name left out.
+	/// The object that a path of field names from UIManager leads to, the last name left out. A number after a
+	/// list (a KitScrollList) names its item, whose script the path goes on with.
 	static object find(string[] path_)
 	{
 		object obj = UIManager.pThis;
 		for (int i = 0; i < path_.Length - 1 && obj != null; i++)
 		{
+			int n;
+			KitScrollList list = obj as KitScrollList;
+			if (list != null && int.TryParse(path_[i], out n))
+			{
+				GameObject item = list.getItem(n);
+				obj = item == null ? null : item.GetComponent<MonoBehaviour>();
+				continue;
+			}
 			FieldInfo f = obj.GetType().GetField(path_[i]);
 			obj = f == null ? null : f.GetValue(obj);
 		}

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Scene singleton reached through pThis, which Awake sets. loadCar replaces the loaded car
-/// (pCarLoaded) with a new one from its prefab (Defines.sCarPrefabsPath plus the car index); a car
-/// without a prefab is a blank object with the Car component. enableCar shows or hides the car,
+/// (pCarLoaded) with a new one from its prefab (Defines.sCarPrefabsPath plus the car index), which
+/// holds the Car and its collider on a rigidbody. enableCar shows or hides the car,
 /// now or after a delay, and a car loaded later takes the same state.
 /// </summary>
 public class CarManager : MonoBehaviour
@@ -41,22 +41,9 @@ public class CarManager : MonoBehaviour
 			Destroy(pCarLoaded.gameObject);
 		}
 
-		GameObject prefab = Resources.Load<GameObject>(Defines.sCarPrefabsPath + car_index_);
-		GameObject obj = (prefab != null) ? (GameObject)Instantiate(prefab) : new GameObject();
+		GameObject obj = (GameObject)Instantiate(Resources.Load<GameObject>(Defines.sCarPrefabsPath + car_index_));
 		obj.name = "Car " + car_index_;
-
 		pCarLoaded = obj.GetComponent<Car>();
-		if (pCarLoaded == null)
-		{
-			pCarLoaded = obj.AddComponent<Car>();
-		}
-
-		// The checkpoints are triggers: they need the car's collider on a rigidbody.
-		if (obj.GetComponent<Rigidbody>() == null)
-		{
-			obj.AddComponent<Rigidbody>();
-			obj.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4f);
-		}
 
 		Profile.setLastCarLoaded(car_index_);
 		pCarLoaded.initialize(car_index_, disc_index_);

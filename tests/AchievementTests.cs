@@ -78,6 +78,7 @@ public class AchievementTests
 		Game.run("click moduleTutorials.onUpgradeLeft", "wait 1", "click moduleTutorials.onUpgradeRight", "wait 2");
 		Assert.Equal(1, Profile.nTutorialShownUpgrades);
 		Assert.DoesNotContain("moduleTutorials", Game.run("wait 1"));
+		Assert.True(UIManager.pThis.moduleUpgrades.buttons.gameObject.activeSelf);		// more upgrades can be bought
 
 		// The second race shows the cup hint; a cup then brings the unlock-car hint in the garage.
 		DebugInfo.bShortCups = true;
@@ -91,6 +92,7 @@ public class AchievementTests
 		Game.run("click moduleTutorials.onClickForceCloseUnlock", "wait 2");
 		Assert.Equal(1, Profile.nTutorialShownUnlockCar);
 		Assert.Equal(2, Profile.getUnlockedCars());
+		Assert.True(UIManager.pThis.moduleUpgrades.buttons.gameObject.activeSelf);
 		Assert.False(UIManager.pThis.moduleTutorials.shouldShowUnlockLevel());		// needs two cups
 		Assert.True(UIManager.pThis.moduleTutorials.shouldShowTipCup(true));		// the cup of this car and level is won
 	}

@@ -8,7 +8,10 @@ public class BootTests
 		Game.start();
 		string s = Game.run("wait 6");
 		Assert.StartsWith("location=InGame", s);
-		Assert.True(UIManager.pThis.moduleTutorials.bShowingPedals && UIManager.pThis.moduleHUD.pedals.gameObject.activeSelf);
+		UITutorials hints = UIManager.pThis.moduleTutorials;
+		Assert.True(hints.bShowingPedals && UIManager.pThis.moduleHUD.textGas.gameObject.activeInHierarchy);
+		Assert.True(hints.pedalLeftText.gameObject.activeInHierarchy && hints.pedalRightText.gameObject.activeInHierarchy);
+		Assert.Equal(Strings.sTutorialGas, hints.pedalRightText.text);
 		Assert.True(PluginPopTheOffer.bAgeVerificationCriteriaMet);
 	}
 

@@ -97,9 +97,7 @@ public class GarageTests
 
 		Profile.addCoins(250, 0f);
 		Game.run("click moduleCustomize.onClick", "wait 1");
-		ui.moduleCustomizeOpen.sliderColor1.value = 500f;
-		ui.moduleCustomizeOpen.sliderColor2.value = 999f;
-		Game.run("click moduleCustomizeOpen.onChangedColor1", "click moduleCustomizeOpen.onChangedColor2", "wait 1");
+		Game.run("slide moduleCustomizeOpen.sliderColor1 500", "slide moduleCustomizeOpen.sliderColor2 999", "wait 1");
 		Assert.Equal("200", ui.modulePlay.price.text);
 		Assert.StartsWith("location=Garage coins=50", Game.run("click modulePlay.onClick", "wait 1"));
 		Assert.Equal(500f / 999f, Profile.getCarCustomColorSliderRatio(0, 0), 3);
@@ -141,14 +139,12 @@ public class GarageTests
 		Game.run("click modulePlay.onClick", "wait 1");
 		PluginGameServices.postScore(0, 1234);
 		UILevel card = ui.moduleLevels.getUILevel(0);
-		card.onClickWorldRank();
-		Game.run("wait 1");
+		Game.run("click moduleLevels.list.0.onClickWorldRank", "wait 1");
 		Assert.Equal(0, ui.moduleLevels.getLevelIndexLeaderboardOpenedFor());
 		Assert.Equal("#1", card.worldRank.text);
 		Assert.Equal(Util.getDistanceFormatted(1234), ui.moduleLevels.mLeaderboardEntries[0].score.text);
 		Assert.Equal("#1", ui.moduleLevels.mLeaderboardEntries[0].position.text);
-		card.onClickWorldRank();
-		Game.run("wait 1");
+		Game.run("click moduleLevels.list.0.onClickWorldRank", "wait 1");
 		Assert.Equal(-1, ui.moduleLevels.getLevelIndexLeaderboardOpenedFor());
 	}
 

@@ -52,9 +52,8 @@ public class MenuTests
 			"click moduleBack.onClick", "wait 1", "click moduleSettings.onClick", "wait 1");
 		Assert.True(PluginGameServices.isAuthenticated());
 		bool minimap = Profile.bMinimap;
-		ui.moduleSettingsOpen.onSliderChangedSound(3f);
-		ui.moduleSettingsOpen.onSliderChangedMusic(5f);
-		Assert.Contains("30", ui.moduleSettingsOpen.volumeSound.text);
+		Game.run("slide moduleSettingsOpen.sliderSound 3", "slide moduleSettingsOpen.sliderMusic 5");
+		Assert.Equal("Sound 30%", ui.moduleSettingsOpen.volumeSound.text);
 		Game.run("click moduleSettingsOpen.onClickMinimap", "click moduleSettingsOpen.onClickLogout", "wait 1", "click moduleConfirm.onClickYes", "wait 1");
 		Assert.False(PluginGameServices.isAuthenticated());
 		Assert.False(ui.moduleSettingsOpen.buttonLogout.gameObject.activeSelf);

@@ -43,6 +43,28 @@ public class RaceTests
 		Game.run("click moduleHUD.onPressGas", "wait 10");
 		Assert.True(Score.getDistance() > 100);
 		Assert.True(Minimap.pThis.gameObject.activeSelf);
+		foreach (Component c in new Component[] { hud.textDistance, hud.textSpeed, hud.textCoins, hud.fuelBar, hud.damageBar })
+		{
+			Assert.True(c.gameObject.activeInHierarchy, c.name);
+		}
+		// Props grow beside the road on the pieces built.
+		int props = 0;
+		foreach (WorldPiece piece in World.mPieces)
+		{
+			foreach (ObjectPool pool in piece.mPoolsLayers)
+			{
+				for (int i = 0; i < pool.mList.nItems; i++)
+				{
+					PooledObject p = pool.mList.mList[i].pData;
+					if (!p.bEnabled) { continue; }
+					Vector3 middle = World.mMiddleDiscrete.get(p.nUserData);
+					Assert.True(Vector3.Distance(p.mObject.transform.position, middle) > Mathf.Min(Vector3.Distance(World.mSideDiscrete[0].get(p.nUserData), middle),
+						Vector3.Distance(World.mSideDiscrete[1].get(p.nUserData), middle)));
+					props++;
+				}
+			}
+		}
+		Assert.True(props > 10);
 		Assert.True(Vector3.Distance(car.transform.position, World.mMiddleDiscrete.get(car.getClosestSegPointBodyIndex())) < 5f);
 		Assert.Equal(Util.getDistanceFormatted(Score.getDistance()), hud.textDistance.text);
 		Assert.Equal(((int)(car.getCurrentSpeed() * Defines.fFakeSpeedFactor)).ToString(), hud.textSpeed.text);
@@ -82,6 +104,12 @@ public class RaceTests
 		Assert.StartsWith("location=InGame", Game.run("key Escape", "wait 1"));
 		Assert.StartsWith("location=Pause", Game.run("key Menu", "wait 1"));
 		Assert.StartsWith("location=InGame", Game.run("key Home", "wait 1"));
+
+		// Leaving the app and coming back pauses the race; the tracking counts the return as a session.
+		int sessions = ServiceStandIn.mLog.FindAll(l_ => l_.Contains("MeasureSession")).Count;
+		Assert.StartsWith("location=Pause", Game.run("leave", "wait 1"));
+		Assert.Equal(sessions + 1, ServiceStandIn.mLog.FindAll(l_ => l_.Contains("MeasureSession")).Count);
+		Game.run("click modulePlay.onClick", "wait 1");
 
 		// Quit, like every button, is ignored while the pause screen still animates in.
 		Game.run("click moduleHUD.onClickPause", "click modulePause.onClickQuit");

@@ -1,6 +1,7 @@
 // Stand-in for the engine's player loop and scene loading (EngineHost, driven by the start or the tests), and for
-// its messages to scripts (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy), found by
-// name as the engine does. Time is virtual: a frame is 0.02 s.
+// its messages to scripts (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy,
+// OnApplicationPause, OnApplicationFocus, OnApplicationQuit), found by name as the engine does. Time is virtual: a
+// frame is 0.02 s.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -232,6 +233,19 @@ namespace UnityEngine
 				call(m, "OnDestroy", null, false);
 			}
 			c_.bDestroyed = true;
+		}
+
+		/// The user leaves the app (Home) and comes back: OnApplicationPause(true) and OnApplicationFocus(false), then
+		/// OnApplicationPause(false) and OnApplicationFocus(true), to the scripts that have them, as the engine sends them.
+		public static void leaveAndReturn()
+		{
+			foreach (bool away in new bool[] { true, false })
+			{
+				foreach (string method in new string[] { "OnApplicationPause", "OnApplicationFocus" })
+				{
+					foreach (MonoBehaviour m in lBehaviours.ToArray()) { if (m.bAwoken && live(m)) { call(m, method, method == "OnApplicationPause" ? away : !away, true); } }
+				}
+			}
 		}
 
 		internal static void quit()

@@ -21,7 +21,7 @@ namespace UnityEngine
 		public static T Load<T>(string path_) where T : Object { return (T)Load(path_, typeof(T)); }
 
 		/// Resources/PATH.bytes (or .txt...) under the program's folder as a TextAsset; else a registered
-		/// prefab; else a blank asset of the asked engine type (missing art); else null.
+		/// prefab; else a blank asset of the asked engine type, or a blank prefab (missing art); else null.
 		public static Object Load(string path_, Type type_)
 		{
 			if (type_.IsAssignableFrom(typeof(TextAsset)))
@@ -38,7 +38,14 @@ namespace UnityEngine
 				if (type_.IsAssignableFrom(typeof(GameObject))) { return g; }
 				if (typeof(Component).IsAssignableFrom(type_)) { return g.GetComponent(type_); }
 			}
-			if (type_ == typeof(Object) || type_ == typeof(GameObject) || typeof(Component).IsAssignableFrom(type_) || type_ == typeof(TextAsset)
+			if (type_ == typeof(GameObject))
+			{
+				// A prefab the start does not hold (missing art): a blank one, the same one at each load.
+				g = new GameObject(Path.GetFileName(path_));
+				EngineHost.registerPrefab(path_, g);
+				return g;
+			}
+			if (type_ == typeof(Object) || typeof(Component).IsAssignableFrom(type_) || type_ == typeof(TextAsset)
 				|| type_.IsAbstract || type_.Namespace != "UnityEngine") { return null; }
 			Object a = (Object)EngineHost.blank(type_);
 			a.sName = Path.GetFileName(path_);

@@ -71,13 +71,14 @@ public static class LeanTween
 		return add(obj_, Vector3.zero, to_, time_, true);
 	}
 
-	/// Drops the tween; its onComplete runs only when call_on_complete_.
+	/// Drops the tween; when call_on_complete_, its parameterless onComplete runs (as the library does, not the one
+	/// set with a parameter).
 	public static void cancel(int id_, bool call_on_complete_)
 	{
 		LTDescr d = mTweens.Find(t => t.id == id_);
 		if (d == null) return;
 		mTweens.Remove(d);
-		if (call_on_complete_) d.complete();
+		if (call_on_complete_ && d.pOnComplete != null) d.pOnComplete();
 	}
 
 	public static bool isTweening(int id_)

@@ -1,5 +1,5 @@
 // Stands in for the engine's UI widgets (UnityEngine.UI): images, texts, sliders, buttons and text
-// shadows hold what the game sets on them; nothing is drawn.
+// shadows hold what the game sets on them; nothing is drawn. A slider runs its change handlers.
 namespace UnityEngine.UI
 {
 	public class Graphic : Behaviour
@@ -19,9 +19,32 @@ namespace UnityEngine.UI
 		public int fontSize = 14;
 	}
 
+	/// Its value stays within minValue..maxValue; a change, by the game or a drag, runs the handlers on
+	/// onValueChanged (the scene wires them), as the engine's slider does.
 	public class Slider : Behaviour
 	{
-		public float minValue, maxValue = 1f, value;
+		public class SliderEvent
+		{
+			System.Action<float> pHandlers;
+			public void AddListener(System.Action<float> handler_) { pHandlers += handler_; }
+			public void Invoke(float value_) { if (pHandlers != null) { pHandlers(value_); } }
+		}
+
+		public float minValue, maxValue = 1f;
+		public SliderEvent onValueChanged = new SliderEvent();
+		float fValue;
+
+		public float value
+		{
+			get { return fValue; }
+			set
+			{
+				float v = Mathf.Clamp(value, minValue, maxValue);
+				if (v == fValue) { return; }
+				fValue = v;
+				onValueChanged.Invoke(v);
+			}
+		}
 	}
 
 	public class Button : Behaviour
