@@ -5,7 +5,8 @@ using UnityEngine.UI;
 /// The garage's four upgrades of the loaded car, in CarUpgrade.Type order (Speed, Fuel,
 /// Acceleration, Damage): each row shows its title, its steps bought out of
 /// Defines.nMaxCarUpgrades and the price of the next step (Prices.mCarUpgrades). The buy buttons
-/// show only for an unlocked car. Too few coins opens the currency screen with the shortfall.
+/// show only for an unlocked car. Too few coins opens the currency screen with the shortfall. Beside
+/// them the car's five lamps (CarHandling.mLights), each with UIManager's sprite of its colour.
 /// </summary>
 public class UIUpgrades : UIBaseModule
 {
@@ -13,16 +14,19 @@ public class UIUpgrades : UIBaseModule
 	public Text textLevel0, textLevel1, textLevel2, textLevel3;
 	public Text textPrice0, textPrice1, textPrice2, textPrice3;
 	public RectTransform buttons;
+	public Image imageLight0, imageLight1, imageLight2, imageLight3, imageLight4;
 
 	private Text[] mTitles;
 	private Text[] mLevels;
 	private Text[] mPrices;
+	private Image[] mLights;
 
 	public override void initialize()
 	{
 		mTitles = new Text[] { textTitle0, textTitle1, textTitle2, textTitle3 };
 		mLevels = new Text[] { textLevel0, textLevel1, textLevel2, textLevel3 };
 		mPrices = new Text[] { textPrice0, textPrice1, textPrice2, textPrice3 };
+		mLights = new Image[] { imageLight0, imageLight1, imageLight2, imageLight3, imageLight4 };
 
 		for (int i = 0; i < 4; i++)
 		{
@@ -47,6 +51,14 @@ public class UIUpgrades : UIBaseModule
 			mTitles[i].text = Strings.sCarUpgradeTitles[i];
 			mLevels[i].text = n + "/" + Defines.nMaxCarUpgrades;
 			mPrices[i].text = (n < Defines.nMaxCarUpgrades) ? KitUtil.getNumberFormatted(Prices.mCarUpgrades[nCar, n]) : Strings.sFull;
+		}
+
+		// In the order of Lamps.
+		UIManager ui = UIManager.pThis;
+		Sprite[] sprites = { ui.spriteLightRed, ui.spriteLightYellow, ui.spriteLightGreen, ui.spriteLightCyan, ui.spriteLightWhite };
+		for (int i = 0; i < mLights.Length; i++)
+		{
+			mLights[i].sprite = sprites[(int)Defines.mCarHandling[nCar].mLights[i]];
 		}
 	}
 

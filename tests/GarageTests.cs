@@ -28,10 +28,15 @@ public class GarageTests
 		Assert.Equal(10, ui.moduleBulletsCars.container.childCount);
 		Assert.DoesNotContain("moduleUnlock", s);
 		Assert.Equal(Strings.getCarName(0, true), ui.moduleTitleCar.title.text);
+		Assert.Same(ui.spriteLightRed, ui.moduleUpgrades.imageLight1.sprite);
 
 		s = Game.run("click moduleDraggable.onClick", "click moduleNavigation.onClickRight", "wait 1");
 		Assert.Equal(1, Profile.getLastCarLoaded());
 		Assert.Equal(Strings.getCarName(1, true), ui.moduleTitleCar.title.text);
+		// Car 1's lamps: red, green, yellow, red, green.
+		Assert.Same(ui.spriteLightGreen, ui.moduleUpgrades.imageLight1.sprite);
+		Assert.Same(ui.spriteLightYellow, ui.moduleUpgrades.imageLight2.sprite);
+		Assert.Same(ui.spriteLightRed, ui.moduleUpgrades.imageLight3.sprite);
 		Assert.Contains("moduleUnlock", s);
 		Assert.Equal("0/1", ui.moduleUnlock.priceAmountCup.text);
 
