@@ -7,7 +7,10 @@ using UnityEngine;
 /// (Defines.mCarHandling) and upgrades give top speed, acceleration, tank and health. In a race it
 /// burns fuel as it goes (more with more gas; a faster car goes further on it), and a curve taken faster than the road's grip
 /// allows hits it (Score.onHit). In the garage it stands still; on the main screen CarAI drives it
-/// without fuel or damage. Its collider on a rigidbody meets the checkpoint and best triggers.
+/// without fuel or damage. At a standstill the brake drives it backwards (Defines.fReverseAccFactor).
+/// Where the road bends down faster than gravity pulls the car (a crest taken fast), the car takes
+/// off: it flies on at its speed, falls by gravity, and lands where it meets the road again.
+/// Its collider on a rigidbody meets the checkpoint and best triggers.
 /// </summary>
 public class Car : MonoBehaviour
 {
@@ -51,8 +54,7 @@ public class Car : MonoBehaviour
 	const float fBrakeDeceleration = 22f;			// m/s2 at full brake
 	const float fRollingDeceleration = 1.5f;		// m/s2 always
 	const float fCoastDeceleration = 4f;			// m/s2 more off the gas (engine braking, air)
-	const float fGravity = 9.81f;					// along the slope
-	const float fJumpGravity = 2f;					// a crest bending down faster (m/s2) lifts the car
+	const float fGravity = 9.81f;					// along the slope, and in the air
 	const float fGripLateral = 60f;					// times the level's Defines.fTrackGripFactor, and the top speed's part of
 													// Defines.fTopSpeedMinPossible: the lateral m/s2 the tyres hold
 	const float fDriftRatio = 0.75f;				// above this part of the grip the car drifts
@@ -81,6 +83,8 @@ public class Car : MonoBehaviour
 	bool bDead;
 	bool bDrifting;
 	bool bAirborne;
+	float fHeight;									// while airborne: the car's height and its vertical speed
+	float fSpeedY;
 
 	static float getUpgradeRatio(int car_index_, CarUpgrade.Type type_)
 	{
@@ -129,6 +133,7 @@ public class Car : MonoBehaviour
 
 		fPosition = fPositionStart = disc_index_;
 		fSpeed = 0f;
+		bAirborne = false;
 		place();
 
 		CarCustomize.applyColorsFromUserProfile(this, car_index_);
@@ -145,6 +150,10 @@ public class Car : MonoBehaviour
 		Vector3 a = World.mMiddleDiscrete.get(i), b = World.mMiddleDiscrete.get(i + 1);
 
 		transform.position = Vector3.Lerp(a, b, fPosition - i);
+		if (bAirborne)
+		{
+			transform.position = new Vector3(transform.position.x, fHeight, transform.position.z);
+		}
 		if (b != a)
 		{
 			transform.rotation = Quaternion.LookRotation(b - a);
@@ -188,25 +197,24 @@ public class Car : MonoBehaviour
 		float gas = (engine && !bDead) ? mController.fGas : 0f;
 		float brake = bDead ? 1f : mController.fBrake;
 
-		// A crest bending down faster than fJumpGravity lifts the car: no pedal acts.
-		bAirborne = fSpeed * fSpeed * (slope - getSlope(i - 1)) / Defines.fDiscreteLength < -fJumpGravity;
-		if (bAirborne)
+		// In the air no pedal acts and the car keeps its speed.
+		if (!bAirborne)
 		{
-			gas = brake = 0f;
-		}
+			float a = gas * ((fSpeed >= -0.5f) ? fAcceleration * (1f - fSpeed / fTopSpeed) : fBrakeDeceleration) - fGravity * slope;
+			float drive = gas;
 
-		float a = gas * ((fSpeed >= -0.5f) ? fAcceleration * (1f - fSpeed / fTopSpeed) : fBrakeDeceleration) - fGravity * slope;
-
-		if (fSpeed > 0.5f || !engine || bDead)
-		{
-			fSpeed = Mathf.MoveTowards(fSpeed, 0f, brake * fBrakeDeceleration * dt);
+			if (fSpeed > 0.5f || !engine || bDead)
+			{
+				fSpeed = Mathf.MoveTowards(fSpeed, 0f, brake * fBrakeDeceleration * dt);
+			}
+			else
+			{
+				// reverse: the brake drives the car backwards, the engine braking is off
+				a -= brake * fAcceleration * Defines.fReverseAccFactor * (1f + fSpeed / Defines.fReverseMaxSpeed);
+				drive = Mathf.Max(gas, brake);
+			}
+			fSpeed = Mathf.MoveTowards(fSpeed + a * dt, 0f, (fRollingDeceleration + fCoastDeceleration * (1f - drive)) * dt);
 		}
-		else
-		{
-			// reverse
-			a -= brake * fAcceleration * Defines.fReverseAccFactor * (1f + fSpeed / Defines.fReverseMaxSpeed);
-		}
-		fSpeed = Mathf.MoveTowards(fSpeed + a * dt, 0f, (fRollingDeceleration + fCoastDeceleration * (1f - gas)) * dt);
 
 		// the curve
 		float lateral = fSpeed * fSpeed * curvature;
@@ -237,7 +245,37 @@ public class Car : MonoBehaviour
 			fSpeed = 0f;
 		}
 
+		fly(i);
 		place();
+	}
+
+	/// <summary>
+	/// Past a point where the road bends down faster than gravity pulls at this speed, the car
+	/// takes off along the slope it came up; in the air it falls and lands on the road below it.
+	/// </summary>
+	void fly(int disc_index_before_)
+	{
+		int i = (int)fPosition;
+		float road = Vector3.Lerp(World.mMiddleDiscrete.get(i), World.mMiddleDiscrete.get(i + 1), fPosition - i).y;
+
+		if (!bAirborne)
+		{
+			if (i > disc_index_before_ && fSpeed * fSpeed * (getSlope(i) - getSlope(i - 1)) / Defines.fDiscreteLength < -fGravity)
+			{
+				bAirborne = true;
+				fSpeedY = fSpeed * getSlope(i - 1);
+				fHeight = World.mMiddleDiscrete.get(i).y + getSlope(i - 1) * (fPosition - i) * Defines.fDiscreteLength;
+			}
+			return;
+		}
+
+		float dt = Time.fixedDeltaTime;
+		fSpeedY -= fGravity * dt;
+		fHeight += fSpeedY * dt;
+		if (fHeight <= road || fSpeed <= 0f)
+		{
+			bAirborne = false;
+		}
 	}
 
 	public void OnTriggerEnter(Collider other_)

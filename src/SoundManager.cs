@@ -1,22 +1,27 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's sounds and music. The engine's audio is a stand-in, so nothing is heard: each event
-/// names the sound or the music it would play, at the volumes of the profile's sound and music
-/// settings (Profile.fVolumeSound, fVolumeMusic; DebugInfo.bNoSound and bNoMusic silence them).
-/// Only music changes are logged.
+/// The game's sounds and music, played through the engine's audio: two sources on
+/// Defines.instancesSingleSounds, one looping the music, one for the sounds. Clips are loaded by
+/// name from Resources (sPathSounds). The music plays at the profile's music volume, at half while
+/// quiet (paused); each sound at the profile's sound volume as it starts (Profile.fVolumeSound,
+/// fVolumeMusic; DebugInfo.bNoSound and bNoMusic silence them). Music changes are logged.
 /// </summary>
 public class SoundManager
 {
+	const string sPathSounds = "Sounds/";
+
+	public static AudioSource pMusic;
+	public static AudioSource pSound;
 	private static string sMusic;
-	private static string sSoundLast;
-	private static float fVolumeMusic;
 	private static bool bMusicQuiet;
 
 	public static void initialize()
 	{
+		pMusic = Defines.pThis.instancesSingleSounds.AddComponent<AudioSource>();
+		pMusic.loop = true;
+		pSound = Defines.pThis.instancesSingleSounds.AddComponent<AudioSource>();
 		sMusic = string.Empty;
-		sSoundLast = string.Empty;
 		bMusicQuiet = false;
 		onSliderChangedMusic();
 	}
@@ -30,10 +35,15 @@ public class SoundManager
 	{
 		if (getVolumeSound() > 0f)
 		{
-			sSoundLast = name_;
+			pSound.clip = Resources.Load<AudioClip>(sPathSounds + name_);
+			pSound.volume = getVolumeSound();
+			pSound.Play();
 		}
 	}
 
+	/// <summary>
+	/// An empty name_ stops the music.
+	/// </summary>
 	static void playMusic(string name_, bool quiet_)
 	{
 		if (sMusic == name_ && bMusicQuiet == quiet_)
@@ -41,11 +51,20 @@ public class SoundManager
 			return;
 		}
 
+		if (name_.Length == 0)
+		{
+			pMusic.Stop();
+		}
+		else if (sMusic != name_)
+		{
+			pMusic.clip = Resources.Load<AudioClip>(sPathSounds + name_);
+			pMusic.Play();
+		}
 		sMusic = name_;
 		bMusicQuiet = quiet_;
 		onSliderChangedMusic();
 
-		KitDebugInfo.d("SoundManager: music [" + sMusic + "] volume=" + fVolumeMusic);
+		KitDebugInfo.d("SoundManager: music [" + sMusic + "] volume=" + pMusic.volume);
 	}
 
 	/// <summary>
@@ -53,7 +72,7 @@ public class SoundManager
 	/// </summary>
 	public static void onSliderChangedMusic()
 	{
-		fVolumeMusic = DebugInfo.bNoMusic ? 0f : Profile.fVolumeMusic * (bMusicQuiet ? 0.5f : 1f);
+		pMusic.volume = DebugInfo.bNoMusic ? 0f : Profile.fVolumeMusic * (bMusicQuiet ? 0.5f : 1f);
 	}
 
 	public static void onButton1()					{ playSound("button1"); }

@@ -19,6 +19,9 @@ public class World
 	/// </summary>
 	public static int nDiscIndexFirst;
 
+	const int nCurvesPerCrest = 3;		// every this many curves a crest, where a car at speed takes off (Car)
+	const float fCrestSlope = 0.15f;	// up to the crest and down behind it, times Defines.fAmplifyBumpsBigger
+
 	static int[] nPieceChunk; // the chunk each piece holds, -1 for none
 	static int nChunkFirst;
 	// Texture and side curve phases carried from one built piece to the next :
@@ -43,8 +46,9 @@ public class World
 	/// Reads the track file (little endian): int seed, int number of curves, int number of straight
 	/// flat curves at the start, float curve length, float largest turn per curve (degrees), float
 	/// largest slope. The curves are drawn from the seed; the heading is pulled back towards the
-	/// start heading, so the road winds on without turning back on itself. The edges lie half the
-	/// level's track width (Defines) to either side.
+	/// start heading, so the road winds on without turning back on itself. Every nCurvesPerCrest
+	/// curves after the straight ones, a curve rises to a crest and the next one starts down at the
+	/// same slope. The edges lie half the level's track width (Defines) to either side.
 	/// </summary>
 	public static void loadLevel(BinaryReader br_)
 	{
@@ -53,7 +57,8 @@ public class World
 		System.Random       rand = new System.Random(seed);
 		Vector3             p = Vector3.zero, dir0 = Vector3.forward, dir1, q;
 		float               heading = 0, slope0 = 0, slope1 = 0, h = length / 3;
-		int                 i;
+		int                 i, level = Profile.getLastLevelLoaded();
+		bool                crest;
 
 		mMiddleDiscrete = new BezierDiscretization();
 		for (i = 0; i < curves; i++)
@@ -63,16 +68,20 @@ public class World
 				heading = heading * 0.5f + ((float)rand.NextDouble() * 2 - 1) * turn;
 				slope1 = ((float)rand.NextDouble() * 2 - 1) * slope;
 			}
+			crest = i >= straight && (i - straight) % nCurvesPerCrest == nCurvesPerCrest - 1;
+			if (crest)
+			{
+				slope1 = fCrestSlope * Defines.fAmplifyBumpsBigger[level];
+			}
 			dir1 = new Vector3(Mathf.Sin(heading * Mathf.Deg2Rad), 0, Mathf.Cos(heading * Mathf.Deg2Rad));
 			q = p + (dir0 + dir1).normalized * length;
 			q.y = p.y + (slope0 + slope1) * 0.5f * length;
 			mMiddleDiscrete.addCurve(p, p + (dir0 + Vector3.up * slope0) * h, q - (dir1 + Vector3.up * slope1) * h, q);
 			p = q;
 			dir0 = dir1;
-			slope0 = slope1;
+			slope0 = crest ? -slope1 : slope1;
 		}
 
-		int    level = Profile.getLastLevelLoaded();
 		mSideDiscrete = new BezierDiscretization[] { new BezierDiscretization(), new BezierDiscretization() };
 		for (i = 0; i < mMiddleDiscrete.numPoints(); i++)
 		{

@@ -55,7 +55,13 @@ public class MenuTests
 		ui.moduleSettingsOpen.onSliderChangedSound(3f);
 		ui.moduleSettingsOpen.onSliderChangedMusic(5f);
 		Assert.Contains("30", ui.moduleSettingsOpen.volumeSound.text);
-		Game.run("click moduleSettingsOpen.onClickMinimap", "click moduleSettingsOpen.onClickLogout", "wait 1", "click moduleConfirm.onClickYes", "wait 1");
+		// The engine's audio is told: the menu music at once, the next sound (the button) as it starts.
+		Assert.Equal(0.5f, SoundManager.pMusic.volume, 3);
+		Assert.True(SoundManager.pMusic.isPlaying && SoundManager.pMusic.clip.name == "menu");
+		Game.run("click moduleSettingsOpen.onClickMinimap");
+		Assert.Equal(0.3f, SoundManager.pSound.volume, 3);
+		Assert.Equal("button1", SoundManager.pSound.clip.name);
+		Game.run("click moduleSettingsOpen.onClickLogout", "wait 1", "click moduleConfirm.onClickYes", "wait 1");
 		Assert.False(PluginGameServices.isAuthenticated());
 		Assert.False(ui.moduleSettingsOpen.buttonLogout.gameObject.activeSelf);
 

@@ -48,12 +48,14 @@ public class RaceTests
 		Assert.Equal(((int)(car.getCurrentSpeed() * Defines.fFakeSpeedFactor)).ToString(), hud.textSpeed.text);
 		Assert.True(car.getFuel() < car.getFuelMax() && hud.fuelBar.sizeDelta.x > 0f);
 
-		// The brake stops the car.
-		Game.run("click moduleHUD.onReleaseGas", "click moduleHUD.onPressBrake", "wait 2");
+		// The brake stops the car, then drives it backwards.
+		Game.run("click moduleHUD.onReleaseGas", "click moduleHUD.onPressBrake", "wait 3");
 		int d = Score.getDistance();
-		Assert.Equal(0f, car.getCurrentSpeed());
+		float back = car.getDistance();
+		Assert.True(car.getCurrentSpeed() < -1f);
 		Game.run("wait 1");
 		Assert.Equal(d, Score.getDistance());
+		Assert.True(car.getDistance() < back - 2f);
 
 		// On: checkpoints give coins, curves taken too fast damage the car.
 		Game.run("click moduleHUD.onReleaseBrake", "click moduleHUD.onPressGas", "wait 30", "click moduleHUD.onReleaseGas", "click moduleHUD.onPressBrake", "wait 2");
@@ -61,6 +63,39 @@ public class RaceTests
 		Assert.Equal(Score.getEarnedInRun().ToString(), hud.textCoins.text);
 		Assert.True(car.getHealth() < car.getHealthMax());
 		Assert.Equal(car.getHealth() / car.getHealthMax(), hud.damageBar.localScale.x, 3);
+	}
+
+	[Fact]
+	public void CrestsThrowTheCarIntoTheAirItLandsAndTheJumpsCompleteLevel1sJumpChallenge()
+	{
+		Game.startAtMain();
+		Profile.mItemCar[1].unlock();
+		Profile.mItemLevel[1].unlock();
+		Game.run("click modulePlay.onClick", "wait 2", "click moduleTutorials.onClickForceCloseUpgrades", "wait 2",
+			"click modulePlay.onClick", "wait 2", "click moduleNavigation.onClickRight", "wait 1", "click moduleBack.onClick", "wait 2");
+		VRAchievement jump = AchievementsManager.getChallenge(1, 0);
+		bool flew = false, landed = false;
+		for (int run = 0; run < 5 && !jump.isCompleted(); run++)
+		{
+			next();
+			Assert.Same(jump, ChallengeManager.getActiveChallenge());
+			Car car = CarManager.pCarLoaded;
+			Game.run("click moduleHUD.onPressGas");
+			for (int i = 0; i < 1000 && Score.getDeathMode() == Score.DeathMode.None && !jump.isCompleted(); i++)
+			{
+				Game.run("wait 0.2");
+				float above = car.transform.position.y - World.mMiddleDiscrete.get(car.getClosestSegPointBodyIndex()).y;
+				landed |= flew && !car.isAirborne() && Mathf.Abs(above) < 0.5f;
+				flew |= car.isAirborne() && above > 1f;
+			}
+			if (Score.getDeathMode() == Score.DeathMode.None)
+			{
+				Game.run("click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit");
+			}
+			Game.run("wait 8", "click moduleResult.onClickForceEnd", "wait 3");
+		}
+		Assert.True(flew && landed);
+		Assert.True(jump.isCompleted());
 	}
 
 	[Fact]
@@ -76,7 +111,11 @@ public class RaceTests
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(d, Score.getDistance());
 		Assert.False(UIHUD.bGasPressed);
+		// The race music plays on, quieter.
+		Assert.Equal("race", SoundManager.pMusic.clip.name);
+		Assert.Equal(Profile.fVolumeMusic * 0.5f, SoundManager.pMusic.volume, 3);
 		Assert.StartsWith("location=InGame", Game.run("click modulePlay.onClick", "wait 1"));
+		Assert.Equal(Profile.fVolumeMusic, SoundManager.pMusic.volume, 3);
 		Assert.True(Score.getDistance() > d);
 		Assert.StartsWith("location=Pause", Game.run("key Escape", "wait 1"));
 		Assert.StartsWith("location=InGame", Game.run("key Escape", "wait 1"));

@@ -1,6 +1,6 @@
 // Stands in for the engine's rendering, sound and particle objects (sprites, textures, materials,
-// meshes, renderers, cameras, lights, particle systems, projectors, audio clips, render settings):
-// they hold what the game sets on them and draw, play or emit nothing.
+// meshes, renderers, cameras, lights, particle systems, projectors, audio clips and sources, render
+// settings): they hold what the game sets on them and draw, play or emit nothing.
 namespace UnityEngine
 {
 	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
@@ -16,6 +16,18 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
+	}
+
+	/// Holds its clip, volume and loop, and whether it was told to play.
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool loop;
+		public bool isPlaying { get; private set; }
+
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class PhysicMaterial : Object
