@@ -25,10 +25,8 @@ public static class ServiceStandIn
 	/// The file name_ in the profile folder, its folder created.
 	public static string getFile(string name_)
 	{
-		string dir = Environment.GetEnvironmentVariable("PLAYERPREFS_DIR");
-		dir = string.IsNullOrEmpty(dir) ? "prefs" : dir;
-		Directory.CreateDirectory(dir);
-		return Path.Combine(dir, name_);
+		Directory.CreateDirectory(PlayerPrefs.dir());
+		return Path.Combine(PlayerPrefs.dir(), name_);
 	}
 
 	/// The lines of the file name_ in the profile folder, split at tabs; none when there is no file.
