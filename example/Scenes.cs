@@ -92,6 +92,7 @@ public static class Scenes
 		group(hints, "tipChallenge", "tipChallengeText", "tipChallengeTextSizer");
 		group(hints, "autoSelectCarOrLevelContainer", "autoSelectCarOrLevelContainerToScale");
 		group(hints, "autoSelectCarOrLevelContainerToScale", "autoSelectCarOrLevelText", "autoSelectCarOrLevelTextSizer");
+		group(ui.moduleResult, "toScale", "rewardOtherContainer1", "rewardOtherContainer2", "rewardOtherContainer3");
 
 		// The sliders run their change handlers, wired as in the scene; the volume sliders go from 0 to 10.
 		UISettingsOpen settings = ui.moduleSettingsOpen;

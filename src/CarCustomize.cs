@@ -60,19 +60,12 @@ public class CarCustomize
 	}
 
 	/// <summary>
-	/// The colours saved for the car, or its default ones while it has none (either ratio -1, as
-	/// UICustomizeOpen reads them).
+	/// The colours saved for the car; a colour with no saved ratio (-1) is the default one.
 	/// </summary>
 	public static void applyColorsFromUserProfile(Car car_, int car_index_)
 	{
 		float ratio1 = Profile.getCarCustomColorSliderRatio(car_index_, 0);
 		float ratio2 = Profile.getCarCustomColorSliderRatio(car_index_, 1);
-
-		if (ratio1 < 0f || ratio2 < 0f)
-		{
-			applyColors(car_, car_.mCustomColorsDefault);
-			return;
-		}
 
 		applyColors(car_, new Color[] {
 			getColorFromSpectrum(ratio1, car_.mCustomColorsDefault[0], Defines.fMinimumWhiteLevel[car_index_]),

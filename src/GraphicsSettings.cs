@@ -64,9 +64,8 @@ public class GraphicsSettings
 			setGameSettingsLow (a);
 		}
 
-		// This starts at High on every device. So the first evaluation under 30 FPS applies the
-		// Mid props values, even after the Low preset was chosen.
-		mPropsChance = Device.Performance.High;
+		// This starts at the chosen preset, so the first evaluation under 30 FPS steps down from it.
+		mPropsChance = l_max;
 	}
 
 	public static void setGameSettingsHigh(bool post_processing_)

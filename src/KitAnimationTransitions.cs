@@ -194,6 +194,8 @@ public class  KitAnimationTransitions
 		if (mObjectTweens [obj_] != null)
 		{
 			cancelTween (obj_);
+			// still on screen: the new tween takes over from the cancelled one
+			obj_.SetActive (true);
 
 			// reset: continue scaling from previous
 

@@ -998,7 +998,7 @@ public class Profile
 
 		nIAPsMade = StorageBase.loadInt(sID_nIAPsMade, 0);
 
-		nCoinPackSaleCounter = StorageBase.loadInt(sID_nCoinPackSaleCounter, 0);
+		nCoinPackSaleCounter = StorageBase.loadInt(sID_nCoinPackSaleCounter, -1);
 
 		bUserChoseLogOutOfGoogle = StorageBase.loadBool(sID_bUserChoseLogOutOfGoogle, false);
 		
@@ -1242,7 +1242,7 @@ public class Profile
 			bChanged = true;
 		}
 
-		n = StorageBase.loadInt(sID_nCoinPackSaleCounter, 0);
+		n = StorageBase.loadInt(sID_nCoinPackSaleCounter, -1);
 		if (nCoinPackSaleCounter < n)
 		{
 			nCoinPackSaleCounter = n;

@@ -423,6 +423,8 @@ public class Strings
         }
         else
         {
+            sMoreTitle = "";
+            sShowingAd = "";
             sPurchased = "";
             s2XCoins = "";
             sEarn2XCoinsForever = "";

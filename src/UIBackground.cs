@@ -47,9 +47,9 @@ public class UIBackground : UIBaseModule
 	{
 		if (pTween != null)
 		{
-			// Passing true runs the old tween's onTweenComplete, so a cancelled fade-out still
-			// deactivates the object before showTween turns it back on.
-			LeanTween.cancel( pTween.id, true );
+			// Passing false skips the old tween's onTweenComplete, so a cancelled fade-out does not
+			// deactivate the object under the fade that replaces it.
+			LeanTween.cancel( pTween.id, false );
 		}
 		pTween = null;
 	}

@@ -164,12 +164,13 @@ public class UIConfirm : UIBaseModule
 			textMessageAlone.text = sLastMessage;
 		}
 
-		mDelegateYes = delegate_yes_or_ok_;
+		// A merged message keeps the OK actions of the messages before it.
+		mDelegateYes = ( nExtraMessages > 0 ) ? mDelegateYes + delegate_yes_or_ok_ : delegate_yes_or_ok_;
 		mDelegateNo = delegate_no_;
 
-		// Any value other than the empty string, null included, shows both buttons at the side
-		// anchors. Only an empty string centres Yes on its own.
-		if (button_no_ != string.Empty)
+		// A No label shows both buttons at the side anchors. An empty or null one centres Yes on its
+		// own.
+		if ( ! string.IsNullOrEmpty( button_no_ ) )
 		{
 			buttonYes.localPosition = anchorButtonLeft.localPosition;
 			buttonYes.gameObject.SetActive(true);

@@ -155,10 +155,10 @@ public class UICustomizeOpen : UIBaseModule {
 			// screen as the reason the purchase could not be made.
 			int result = ShopManager.buyCarCustomize(nPrice);
 			if (result == 0) {
-				float ratio1 = getSliderRatio(sliderColor1);
-				float ratio2 = getSliderRatio(sliderColor2);
-				// Both ratios are written even when only one slider changed, then saved before the
-				// screen closes.
+				// A slider whose handle is off was never touched: its saved ratio (-1 for the default
+				// colour) stays. Both ratios are written, then saved before the screen closes.
+				float ratio1 = handle1.enabled ? getSliderRatio(sliderColor1) : Profile.getCarCustomColorSliderRatio(nCarIndex,0);
+				float ratio2 = handle2.enabled ? getSliderRatio(sliderColor2) : Profile.getCarCustomColorSliderRatio(nCarIndex,1);
 				Profile.setCarCustomColorRatio(nCarIndex,0,ratio1);
 				Profile.setCarCustomColorRatio(nCarIndex,1,ratio2);
 				AchievementsManager.onChangeCarColor(nCarIndex,ratio1,ratio2);
@@ -225,13 +225,14 @@ public class UICustomizeOpen : UIBaseModule {
 		nCarIndex = Profile.getLastCarLoaded();
 		float ratio1 = Profile.getCarCustomColorSliderRatio(nCarIndex,0);
 		float ratio2 = Profile.getCarCustomColorSliderRatio(nCarIndex,1);
+		// The preview starts from the car's colours as saved, default where a ratio is -1
+		mColorsTemporary[0] = pCar.mCustomColors[0];
+		mColorsTemporary[1] = pCar.mCustomColors[1];
 
 		// Override the slider ratio test when no ratios are saved
 		if (ratio1 == -1 || ratio2 == -1) {
 			fRatioChangedReference[0] = -1f;
 			fRatioChangedReference[1] = -1f;
-			mColorsTemporary[0] = pCar.mCustomColorsDefault[0];
-			mColorsTemporary[1] = pCar.mCustomColorsDefault[1];
 			handle1.enabled = false;
 			handle2.enabled = false;
 		// Else use saved ratios as reference

@@ -34,7 +34,9 @@ public class UIDebugIAP : UIBaseModule {
 		// Clears the stored log as well as the label, so the next updateUI does not bring the old
 		// text back.
 		KitDebugInfo.sIAPLog = string.Empty;
-		log.text = string.Empty;
+		if (log != null) {
+			log.text = string.Empty;
+		}
 	}
 
 	public void onClickRequest() {

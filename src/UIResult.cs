@@ -469,11 +469,12 @@ public class UIResult:UIBaseModule
             {
                 KitDebugInfo.d("AfterRunRewardInfo: hasRewards YES");
                 // The other reward containers collapse to zero height so delegate_AppearOther can
-                // grow them. Without rewards they keep their scale.
+                // grow them. Without rewards they are shown at full height.
                 setOtherScale(mScale0);
             }else
             {
                 KitDebugInfo.d("AfterRunRewardInfo: hasRewards NO");
+                setOtherScale(mScale1);
             }
 
             // last level - update counter
@@ -542,7 +543,7 @@ public class UIResult:UIBaseModule
 
             // A new cup is first shown unlit. delegate_CupApear later lights it with rays and
             // particles, then delegate_CupMove flies it off.
-            showCup(true, false, false, 0);
+            showCup(true, false, false, nCup);
         }else if(bHasCup)
         {
             showCup(true, true, false, 0);

@@ -467,9 +467,9 @@ public class WorldSpecials
 			return;
 		}
 
-		// Limit checkpoints in the first run
+		// Limit checkpoints in the first run; removal still runs
 
-		if((Profile.getRunsPlayed() == 0) && (nCheckpointsSpawned >= Defines.nMaxCheckpointsFirstRun))
+		if(enable_ && (Profile.getRunsPlayed() == 0) && (nCheckpointsSpawned >= Defines.nMaxCheckpointsFirstRun))
 		{
 			return;
 		}

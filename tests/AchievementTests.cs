@@ -43,6 +43,10 @@ public class AchievementTests
 		Assert.Equal(1, Profile.mItemLevel[0].getIndexChallengeActive());
 		Game.run("click modulePlay.onClick", "wait 2", "click modulePlay.onClick", "wait 3");
 		Assert.Same(AchievementsManager.getChallenge(0, 1), ChallengeManager.getActiveChallenge());
+
+		// The challenge's result closed before its other containers grew back; a result without rewards shows them.
+		Game.run("click moduleHUD.onClickPause", "wait 1", "click modulePause.onClickQuit", "wait 6");
+		Assert.Equal(UnityEngine.Vector3.one, UIManager.pThis.moduleResult.rewardOtherContainer1.localScale);
 	}
 
 	[Fact]

@@ -112,6 +112,13 @@ public class GarageTests
 		Game.run("click moduleCustomize.onClick", "wait 1");
 		Assert.False(ui.modulePlay.containerPrice.gameObject.activeSelf);
 		Assert.StartsWith("location=Garage coins=50", Game.run("click modulePlay.onClick", "wait 1"));
+
+		// A car with no colours yet, only the first slider moved: the second colour stays the default.
+		Profile.mItemCar[1].unlock();
+		Profile.addCoins(1000, 0f);
+		Game.run("click moduleNavigation.onClickRight", "wait 1", "click moduleCustomize.onClick", "wait 1", "slide moduleCustomizeOpen.sliderColor1 300", "wait 1");
+		Assert.StartsWith("location=Garage", Game.run("click modulePlay.onClick", "wait 1", "click moduleNavigation.onClickLeft", "wait 1", "click moduleNavigation.onClickRight", "wait 1"));
+		Assert.Equal(CarManager.pCarLoaded.mCustomColorsDefault[1], CarManager.pCarLoaded.mCustomColors[1]);
 	}
 
 	[Fact]

@@ -212,6 +212,8 @@ public class MenuTests
 		Game.run("wait 6");
 		Assert.Equal(3, GraphicsSettings.nWorldPieces);
 		Assert.Equal(220f, GameCamera.pThis.pCamera.farClipPlane);
+		// Its props chance starts at its own level, so a slow race steps it down to Low, not to Mid.
+		Assert.Equal(Device.Performance.Mid, GraphicsSettings.mPropsChance);
 	}
 
 	[Fact]
