@@ -256,7 +256,6 @@ public class Car : MonoBehaviour
 	void fly(int disc_index_before_)
 	{
 		int i = (int)fPosition;
-		float road = Vector3.Lerp(World.mMiddleDiscrete.get(i), World.mMiddleDiscrete.get(i + 1), fPosition - i).y;
 
 		if (!bAirborne)
 		{
@@ -269,6 +268,7 @@ public class Car : MonoBehaviour
 			return;
 		}
 
+		float road = Vector3.Lerp(World.mMiddleDiscrete.get(i), World.mMiddleDiscrete.get(i + 1), fPosition - i).y;
 		float dt = Time.fixedDeltaTime;
 		fSpeedY -= fGravity * dt;
 		fHeight += fSpeedY * dt;
