@@ -664,7 +664,7 @@ public class UIManager : MonoBehaviour
 		
 		setLocation(UILocation.Achievements);
 
-		moduleBackground.showTween(		true, 0.6f);
+		moduleBackground.showTween(		true, UIBackground.fAlpha1);
 		moduleVignette.show(			UIVignette.Mode.Menu, true);
 		moduleBack.show(				true);
 		moduleAchievementsOpen.show(	true);
@@ -803,7 +803,7 @@ public class UIManager : MonoBehaviour
 
 		setLocation(UILocation.Rate);
 
-		moduleBackground.showTween(		true, 					0.8f);
+		moduleBackground.showTween(		true, 					UIBackground.fAlpha2);
 		moduleVignette.show(			UIVignette.Mode.Menu, 	true);
 		modulePlay.setDelegate(			new Delegate_void_void(finishedShowOffersBeforeGarage_Rate));
 		modulePlay.show(				true, 					false, true);
@@ -913,7 +913,7 @@ public class UIManager : MonoBehaviour
 			setLocation(UILocation.OfferPackIndependent);
 		}
 
-		moduleBackground.showTween(		true, 					0.8f);
+		moduleBackground.showTween(		true, 					UIBackground.fAlpha2);
 		moduleVignette.show(			UIVignette.Mode.Menu, 	true);
 
 		// Opened from the IAP screen, back returns to that screen. Opened on its own, play
@@ -937,7 +937,7 @@ public class UIManager : MonoBehaviour
 
 		setLocation(UILocation.OfferAds);
 
-		moduleBackground.showTween(		true, 					0.8f);
+		moduleBackground.showTween(		true, 					UIBackground.fAlpha2);
 		moduleVignette.show(			UIVignette.Mode.Menu, 	true);
 		moduleAds.show(					true);
 	}
@@ -1028,7 +1028,7 @@ public class UIManager : MonoBehaviour
 		GameCamera.pThis.setGarageRotateFactorSlow();
 
 		moduleNavigation.setModeLevels();
-		moduleBackground.showTween(			true, 0.6f);
+		moduleBackground.showTween(			true, UIBackground.fAlpha1);
 		moduleVignette.show(				UIVignette.Mode.Menu, 	true);
 		moduleLevels.show(					true);
 		moduleBulletsLevels.show(			true);
@@ -1145,7 +1145,7 @@ public class UIManager : MonoBehaviour
 	
 		moduleHUD.show(				false, false, false, false, false, false, false, false);
 		moduleVignette.show(		UIVignette.Mode.Menu, true);
-		moduleBackground.showTween(	true, 0.6f);
+		moduleBackground.showTween(	true, UIBackground.fAlpha1);
 		modulePlay.show(			true, false, false);
 
 		modulePause.show(			true);
@@ -1166,7 +1166,7 @@ public class UIManager : MonoBehaviour
 		
 		setLocation(UILocation.Settings);
 
-		moduleBackground.showTween(			true, 0.6f);
+		moduleBackground.showTween(			true, UIBackground.fAlpha1);
 		moduleVignette.show(				UIVignette.Mode.Menu, true);
 		moduleBack.show(					true);
 		moduleSettingsOpen.show(			true);
@@ -1181,7 +1181,7 @@ public class UIManager : MonoBehaviour
 		
 		setLocation(UILocation.Legal);
 
-		moduleBackground.showTween(			true, 0.6f);
+		moduleBackground.showTween(			true, UIBackground.fAlpha1);
 		moduleVignette.show(				UIVignette.Mode.Menu, true);
 		moduleBack.show(					true);
 		moduleLegalOpen.show(				true);
@@ -1196,7 +1196,7 @@ public class UIManager : MonoBehaviour
 		
 		setLocation(UILocation.Credits);
 
-		moduleBackground.showTween(			true, 0.6f);
+		moduleBackground.showTween(			true, UIBackground.fAlpha1);
 		moduleVignette.show(				UIVignette.Mode.Menu, true);
 		moduleBack.show(					true);
 		moduleCreditsOpen.show(				true);
@@ -1213,7 +1213,7 @@ public class UIManager : MonoBehaviour
 		
 		setLocation(UILocation.More);
 
-		moduleBackground.showTween(			true, 0.8f);
+		moduleBackground.showTween(			true, UIBackground.fAlpha2);
 		moduleVignette.show(				UIVignette.Mode.Menu, true);
 		moduleBack.show(					true);
 		moduleMoreOpen.show(				true);
@@ -1246,7 +1246,7 @@ public class UIManager : MonoBehaviour
 		GameCamera.pThis.setGarageRotateFactorSlow();
 		setLocation(UILocation.Currency);
 
-		moduleBackground.showTween(			true, 0.8f);
+		moduleBackground.showTween(			true, UIBackground.fAlpha2);
 		moduleVignette.show(				UIVignette.Mode.Menu, true);
 		moduleCurrencyOpen.show(			true, needed_, reason_);
 		moduleClose.show(					true);
@@ -1417,7 +1417,7 @@ public class UIManager : MonoBehaviour
 			moduleGameTitleBackground.show(true, 		UIDefines.fScaleTitleNormal);
 			moduleGameTitle1.show(true);
 			moduleProgress.show(true);
-			moduleBackground.showTween(true, 0.6f);
+			moduleBackground.showTween(true, UIBackground.fAlpha1);
 		
 			PluginFlurry.Info.onResultShow();
 		
