@@ -1016,7 +1016,7 @@ public class UIManager : MonoBehaviour
 	public void showScreenLevels
 	()
 	{
-		CarManager.pThis.enableCar(false, 0.6f);
+		CarManager.pThis.enableCar(false, UIDefines.fDelayDisableCarLevels);
 
 		hideAll();
 
