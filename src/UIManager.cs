@@ -701,12 +701,12 @@ public class UIManager : MonoBehaviour
 	{
 		int  	lastCarLoaded 		= Profile.getLastCarLoaded();
 		bool 	lastCarLoadedLocked	= Profile.isLoadedCarLocked();
-		bool 	showCurrencyButton,showUpgrading,showUnlock;
+		bool 	showCustomizeButton,showUpgrading,showUnlock;
 		
 		showUnlock 			= lastCarLoadedLocked;
 		// The customize button appears only for an unlocked car, and only after the upgrades
 		// tutorial has been shown at least once.
-		showCurrencyButton 	= !lastCarLoadedLocked && Profile.nTutorialShownUpgrades > 0;
+		showCustomizeButton 	= !lastCarLoadedLocked && Profile.nTutorialShownUpgrades > 0;
 		showUpgrading 		= !lastCarLoadedLocked;
 
 		if (!lastCarLoadedLocked) {
@@ -714,7 +714,7 @@ public class UIManager : MonoBehaviour
 		}
 
 		KitAnimationTransitions.animate(moduleUnlock.gameObject, showUnlock);
-		moduleCustomize.show(showCurrencyButton);
+		moduleCustomize.show(showCustomizeButton);
 		moduleUpgrades.show(true, showUpgrading);
 		moduleUnlock.updateUI(true, lastCarLoaded);
 	}
