@@ -168,7 +168,7 @@ public class UIResult:UIBaseModule
     /// True while the friends tab is selected. It is static, so it is shared by all instances;
     /// initialize resets it to the global tab.
     /// </summary>
-    static bool nLeaderboardTabFriendsSelected;
+    static bool bLeaderboardTabFriendsSelected;
     
     static float fRequestLeaderboardDataTimeGameServices;
     static int nRequestLeaderboardDataCounterGameServices;
@@ -325,7 +325,7 @@ public class UIResult:UIBaseModule
     {
         // Read at completion, when the new cup already counts as won. Matching the total means
         // every cup is held, which triggers the champion display below.
-        int cups_before = Profile.getCupsWon();
+        int cups_won = Profile.getCupsWon();
         
         pTweenCup = null;
         cupToMove.enabled = false;
@@ -343,7 +343,7 @@ public class UIResult:UIBaseModule
         
         // All cups won: hide the currency bar, the info area and the cup, and play the champion
         // effects.
-        if(cups_before == Profile.getCupsTotal())
+        if(cups_won == Profile.getCupsTotal())
         {
             UIManager.pThis.moduleCurrency.show(false, false, false);
 
@@ -969,11 +969,11 @@ public class UIResult:UIBaseModule
         // Each set keeps one time entry per delegate, in the same order. The sets differ only in
         // which cup and reward steps they include, and fRequestLeaderboardDataAfter doubles as a
         // step time in the two-reward sets.
-        float dff = 0.5f;
+        float fDelayBeforeCount = 0.5f;
         {
             float[] aParams =
             {
-                dff,
+                fDelayBeforeCount,
                 fDurationRewardCoins,
                 1f,
                 1.8f,
@@ -1003,7 +1003,7 @@ public class UIResult:UIBaseModule
         {
             float[] aParams = 
             {
-                dff,
+                fDelayBeforeCount,
                 fDurationRewardCoins,
                 1f,
                 1.8f,
@@ -1027,7 +1027,7 @@ public class UIResult:UIBaseModule
         {
             float[] aParams = 
             {
-                dff,
+                fDelayBeforeCount,
                 fDurationRewardCoins,
                 1f,
             };
@@ -1043,7 +1043,7 @@ public class UIResult:UIBaseModule
         {
             float[] aParams =
             {
-                dff,
+                fDelayBeforeCount,
                 2f,
                 0.4f,
                 fRequestLeaderboardDataAfter,
@@ -1069,7 +1069,7 @@ public class UIResult:UIBaseModule
         {
             float[] aParams =
             {
-                dff,
+                fDelayBeforeCount,
                 2f,
                 0.4f,
                 3.5f,
@@ -1089,7 +1089,7 @@ public class UIResult:UIBaseModule
         {
             float[] aParams =
             {
-                dff
+                fDelayBeforeCount
             };
             KitTimedStatesDelegateEnd[] aDelegates = new KitTimedStatesDelegateEnd[]
             {
@@ -1120,7 +1120,7 @@ public class UIResult:UIBaseModule
         loginButtonText2.text = Strings.sFacebookLoginButton2;
         infoInvite.text = Strings.sFacebookResultInviteInfo;
         
-        nLeaderboardTabFriendsSelected = false;
+        bLeaderboardTabFriendsSelected = false;
         
         updateLeaderboardSection(true, true);
 
@@ -1279,13 +1279,13 @@ public class UIResult:UIBaseModule
             }
             
             // Login prompt only on the friends tab without a Facebook login.
-            leaderboardLogin.gameObject.SetActive((is_fb_logged_in == false)&&(nLeaderboardTabFriendsSelected == true));
-            leaderboardEntriesFriends.gameObject.SetActive((is_fb_logged_in == true)&&(nLeaderboardTabFriendsSelected == true));
+            leaderboardLogin.gameObject.SetActive((is_fb_logged_in == false)&&(bLeaderboardTabFriendsSelected == true));
+            leaderboardEntriesFriends.gameObject.SetActive((is_fb_logged_in == true)&&(bLeaderboardTabFriendsSelected == true));
             // The invite hint shows only when the cached count of app users is exactly 1.
-            infoInvitePanel.gameObject.SetActive((nLeaderboardTabFriendsSelected == true)&&(is_fb_logged_in == true)&&(PluginFB.getCachedNumberOfUsersForApp() == 1));
+            infoInvitePanel.gameObject.SetActive((bLeaderboardTabFriendsSelected == true)&&(is_fb_logged_in == true)&&(PluginFB.getCachedNumberOfUsersForApp() == 1));
             
-            enableEnhancements(friends.gameObject, (nLeaderboardTabFriendsSelected == true));
-            enableEnhancements(global.gameObject, (nLeaderboardTabFriendsSelected == false));
+            enableEnhancements(friends.gameObject, (bLeaderboardTabFriendsSelected == true));
+            enableEnhancements(global.gameObject, (bLeaderboardTabFriendsSelected == false));
             
             // The global list sits at -35 below the tab row, and at 29 when there are no tabs.
             leaderboardEntriesGlobal.localPosition = new Vector3(leaderboardEntriesGlobal.localPosition.x, -35f, leaderboardEntriesGlobal.localPosition.z);
@@ -1302,9 +1302,9 @@ public class UIResult:UIBaseModule
         }
 
         // Applies in both branches: global entries need a game services login and the global tab.
-        leaderboardEntriesGlobal.gameObject.SetActive((is_gs_logged_in == true)&&(nLeaderboardTabFriendsSelected == false));
+        leaderboardEntriesGlobal.gameObject.SetActive((is_gs_logged_in == true)&&(bLeaderboardTabFriendsSelected == false));
         
-        if((DebugInfo.bForceLoginButton == true)&&(is_fb_logged_in == false)&&(nLeaderboardTabFriendsSelected == true))
+        if((DebugInfo.bForceLoginButton == true)&&(is_fb_logged_in == false)&&(bLeaderboardTabFriendsSelected == true))
         {
             leaderboardLogin.gameObject.SetActive(true);
         }
@@ -1454,7 +1454,7 @@ public class UIResult:UIBaseModule
         
         SoundManager.onButton1();
 
-        nLeaderboardTabFriendsSelected = true;
+        bLeaderboardTabFriendsSelected = true;
         updateLeaderboardSection(false, false);
 
         requestLeaderboardDataFacebook();
@@ -1469,7 +1469,7 @@ public class UIResult:UIBaseModule
 
         SoundManager.onButton1();
 
-        nLeaderboardTabFriendsSelected = false;
+        bLeaderboardTabFriendsSelected = false;
         updateLeaderboardSection(false, false);
         
         // When not authenticated, both platform logins are requested; otherwise scores are fetched
