@@ -729,7 +729,7 @@ public class UIResult:UIBaseModule
     void delegate_AppearReward1()
     {
         rewardTitle.text = Strings.sReward;
-        rewardAmount.text = (("0"));
+        rewardAmount.text = "0";
         setRewardText(AfterRunRewardInfo.sMessage[0]);
         pTweenRewardScale = KitAnimation.animateScale(rewardContainer.gameObject, mScale1, fDurationRewardScale);
 
@@ -757,7 +757,7 @@ public class UIResult:UIBaseModule
     void delegate_AppearReward2()
     {
         rewardTitle.text = Strings.sReward;
-        rewardAmount.text = (("0"));
+        rewardAmount.text = "0";
         setRewardText(AfterRunRewardInfo.sMessage[1]);
         pTweenRewardScale = KitAnimation.animateScale(rewardContainer.gameObject, mScale1, fDurationRewardScale);
 
