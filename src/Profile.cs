@@ -885,7 +885,7 @@ public class Profile
 		StorageBase.saveEnd();
 
 		// Written after saveEnd, so the version mark exists only once a save has run to the end.
-		setDiskStorageVersion(444);
+		setDiskStorageVersion(Defines.nCurrentStorageVersion);
 	}
 
 	public static void load()
