@@ -174,9 +174,9 @@ public class Profile
 		nCoins = 0;
 
 		{ // LEVELS
-			mItemLevel = new LevelItem[10];
+			mItemLevel = new LevelItem[Defines.nLevels];
 
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < Defines.nLevels; i++)
 			{
 				LevelItem lItem = new LevelItem();
 				lItem.setDebugID("mItemLevel[" + i + "]");
@@ -190,9 +190,9 @@ public class Profile
 		}
 
 		{ // CARS
-			mItemCar = new CarItem[10];
+			mItemCar = new CarItem[Defines.nCars];
 
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < Defines.nCars; i++)
 			{
 				CarItem cItem = new CarItem();
 				cItem.setDebugID("mItemCar[" + i + "]");
@@ -316,7 +316,7 @@ public class Profile
 	/// </summary>
 	public static CarUpgrade getCarUpgrade(int car_index_, int upgrade_index_)
 	{
-		if (car_index_ < 0 || car_index_ >= 10)
+		if (car_index_ < 0 || car_index_ >= Defines.nCars)
 		{
 			return null;
 		}
@@ -333,7 +333,7 @@ public class Profile
 	{
 		int length = 0;
 
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nLevels; i++)
 		{
 			length += mItemLevel[i].getRunsPlayed();
 		}
@@ -396,7 +396,7 @@ public class Profile
 	public static int getCarUpgrades()
 	{
 		int nUpgrades = 0;
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nCars; i++)
 		{
 			nUpgrades +=
 				mItemCar[i].mUpgrades[0].getUpgrade() +
@@ -414,9 +414,9 @@ public class Profile
 	public static int getCupsWon()
 	{
 		int nCupsWon = 0;
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nLevels; i++)
 		{
-			for (int j = 0; j < 10; j++)
+			for (int j = 0; j < Defines.nCars; j++)
 			{
 				if (hasCup(i, j))
 				{
@@ -432,7 +432,7 @@ public class Profile
 	{
 		int n = 0;
 
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nCars; i++)
 		{
 			if (!mItemCar[i].isLocked())
 			{
@@ -447,7 +447,7 @@ public class Profile
 	{
 		int n = 0;
 		
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nLevels; i++)
 		{
 			if (!mItemLevel[i].isLocked())
 			{
@@ -464,7 +464,7 @@ public class Profile
 	/// </summary>
 	public static int getHighestUnlockedLevel()
 	{
-		for (int i = 10-1; i >= 0; i--)
+		for (int i = Defines.nLevels-1; i >= 0; i--)
 		{
 			if (!mItemLevel[i].isLocked())
 			{
@@ -805,12 +805,12 @@ public class Profile
 
 		StorageBase.saveBegin();
 
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nCars; i++)
 		{
 			mItemCar[i].save("m" + i);
 		}
 
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nLevels; i++)
 		{
 			mItemLevel[i].save("n" + i);
 		}
@@ -929,12 +929,12 @@ public class Profile
 	/// </summary>
 	static void loadActual()
 	{
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nCars; i++)
 		{
 			mItemCar[i].load("m" + i);
 		}
 
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nLevels; i++)
 		{
 			mItemLevel[i].load("n" + i);
 		}
@@ -1016,13 +1016,13 @@ public class Profile
 	{
 		bool bChanged = false;
 
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nCars; i++)
 		{
 			bool bC = mItemCar[i].loadBestValues("m" + i);
 			bChanged = bChanged || bC;
 		}
 
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nLevels; i++)
 		{
 			bool bL = mItemLevel[i].loadBestValues("n" + i);
 			bChanged = bChanged || bL;
