@@ -331,14 +331,14 @@ public class Profile
 
 	public static int getRunsPlayed()
 	{
-		int length = 0;
+		int nRuns = 0;
 
 		for (int i = 0; i < Defines.nLevels; i++)
 		{
-			length += mItemLevel[i].getRunsPlayed();
+			nRuns += mItemLevel[i].getRunsPlayed();
 		}
 
-		return length;
+		return nRuns;
 	}
 
 	public static int getCoins()
