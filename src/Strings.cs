@@ -703,12 +703,12 @@ public class Strings
     }
 
     /// <summary>
-    /// level_index_ is passed to getCarName, so it is used as the car index. 1 gives "Unlock Car 2:
+    /// car_index_ is passed to getCarName as the car index. 1 gives "Unlock Car 2:
     /// Peggy Sue?" after the zero-width space.
     /// </summary>
-    public static string getConfirmUnlockCar(int level_index_)
+    public static string getConfirmUnlockCar(int car_index_)
     {
-        return sUnlock + " " + getCarName(level_index_, true) + "?";
+        return sUnlock + " " + getCarName(car_index_, true) + "?";
     }
 
     /// <summary>
