@@ -114,7 +114,7 @@ public class UITutorials : UIBaseModule {
 	/// tapped arrow is switched off instead of being left active at zero scale.
 	/// </summary>
 	void animateScaleDown(GameObject obj_) {
-		LTDescr tween = LeanTween.scale(obj_, new Vector3(0f,0f,0f), 0.42f);
+		LTDescr tween = LeanTween.scale(obj_, new Vector3(0f,0f,0f), KitAnimationTransitions.fAnimDuration);
 		tween.setEase(LeanTweenType.easeInOutQuart);
 		tween.setOnComplete(onComplete, obj_);
 	}
