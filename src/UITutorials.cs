@@ -263,7 +263,7 @@ public class UITutorials : UIBaseModule {
 	/// callers preset it to -1 to detect that case.
 	/// </summary>
 	void getFirstLockedCar(ref int car_) {
-		int length = 10;
+		int length = Defines.nCars;
 		for (int i = 0; i != length; ++i) {
 			if (Profile.isLocked(true, i) == true) {
 				car_ = i;
@@ -276,7 +276,7 @@ public class UITutorials : UIBaseModule {
 	/// Same scan for levels.
 	/// </summary>
 	void getFirstLockedLevel(ref int level_) {
-		int length = 10;
+		int length = Defines.nLevels;
 		for (int i = 0; i != length; ++i) {
 			if (Profile.isLocked(false, i) == true) {
 				level_ = i;
@@ -293,12 +293,12 @@ public class UITutorials : UIBaseModule {
 	void getFirstCarLevelUnlockedNoCup(ref int car_, ref int level_) {
 		car_ = -1;
 		level_ = -1;
-		int lengthCars = 10;
+		int lengthCars = Defines.nCars;
 		for (int i = 0; i != lengthCars; ++i) {
 			if (Profile.isLocked(true, i) == true) {
 				continue;
 			}
-			int lengthLevels = 10;
+			int lengthLevels = Defines.nLevels;
 			for (int j = 0; j != lengthLevels; ++j) {
 				if (Profile.isLocked(false, j) == true) {
 					continue;
