@@ -179,9 +179,9 @@ public class UITutorials : UIBaseModule {
 	/// car 0 loaded gives +1; an offset of zero makes no call.
 	/// </summary>
 	void selectCar() {
-		int selection = nCarToSelect - Profile.getLastCarLoaded();
-		if (selection != 0) {
-			UIManager.pThis.moduleNavigation.onClickGarage(selection);
+		int delta = nCarToSelect - Profile.getLastCarLoaded();
+		if (delta != 0) {
+			UIManager.pThis.moduleNavigation.onClickGarage(delta);
 		}
 	}
 
