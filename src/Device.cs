@@ -99,13 +99,13 @@ public class Device
 		if(height_in_ < 1)		return;
 
 		// --------------------------------------------------
-		if(limit_max_ && (width_in_ > 1024))
+		if(limit_max_ && (width_in_ > Defines.nMaxScreenWidth))
 		{
 			// The aspect is kept and the height truncated: 2560x1440 gives ratio 1.777..., and
 			// 1024 / 1.777... = 576.
 			float ratio = (float)width_in_ / (float)height_in_;
 
-			width_out_ = 1024;
+			width_out_ = Defines.nMaxScreenWidth;
 			height_out_ = (int)((float)width_out_ / ratio);
 		}
 		else
