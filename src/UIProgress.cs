@@ -12,7 +12,7 @@ public class UIProgress : UIBaseModule
    public UIProgressLevel[]           progressLevels;
    	
    private int                        nCupBlockedIndexLevel;
-   private int                        nCupClockedIndexCar;
+   private int                        nCupBlockedIndexCar;
    
    
    /// <summary>
@@ -53,7 +53,7 @@ public class UIProgress : UIBaseModule
       // Both fields at -1 is the state that noCupBlocked tests for, and calling setCupBlocked(-1,
       // -1) restores it.
       nCupBlockedIndexLevel = -1;   
-      nCupClockedIndexCar = -1;
+      nCupBlockedIndexCar = -1;
 
       toScale.localScale = new UnityEngine.Vector3(UIDefines.fScaleProgress, UIDefines.fScaleProgress, 1.0f);
    }
@@ -61,20 +61,20 @@ public class UIProgress : UIBaseModule
    
    public bool isCupBlocked (int level_, int car_)
    {
-      return nCupBlockedIndexLevel == level_ && nCupClockedIndexCar == car_;
+      return nCupBlockedIndexLevel == level_ && nCupBlockedIndexCar == car_;
    }
 
    
    public bool noCupBlocked ()
    {
-      return nCupBlockedIndexLevel == -1 && nCupClockedIndexCar == -1;
+      return nCupBlockedIndexLevel == -1 && nCupBlockedIndexCar == -1;
    }
    
    
    public void setCupBlocked (int level_, int car_)
    {
       nCupBlockedIndexLevel = level_;
-      nCupClockedIndexCar = car_;
+      nCupBlockedIndexCar = car_;
    }
    
    
