@@ -271,7 +271,7 @@ public class  KitAnimationTransitions
 
 	public static void animate(GameObject obj_, bool in_, float duration_)
 	{
-		bool exiting;
+		bool shown;
 
 		bool ignore = mObjectIgnore.Contains(obj_);
 
@@ -288,11 +288,11 @@ public class  KitAnimationTransitions
 			}
 		}
 		// A request equal to the current state is ignored.
-		exiting = mObjectStates[obj_];
+		shown = mObjectStates[obj_];
 
 		// ignore opening while opening and closing while closing
 
-		if (exiting == in_)
+		if (shown == in_)
 		{
 			// code should be more smart than this: showing while showing.
 			// this is normal, if pressed twice with no animation playing on animation ended receiving and script returning quickly (as it's quick to compute (and now that we process just once every time and not use Update (i.e. multiple calls per frame)))
