@@ -84,14 +84,14 @@ public class WorldSpecials
 	{
 		// The window covers disc_index_ - 3 up to disc_index_ + 2. For disc 10 that is discs 7 to
 		// 12. The lower end is clamped at 0.
-		int disc_index_from = disc_index_ - 3;
+		int disc_index_from = disc_index_ - Defines.nCheckpointNoPropsNearIndexRange;
 
 		if(disc_index_from < 0)
 		{
 			disc_index_from = 0;
 		}
 
-		int disc_index_to = disc_index_ + 3;
+		int disc_index_to = disc_index_ + Defines.nCheckpointNoPropsNearIndexRange;
 
 		for(int j = disc_index_from; j < disc_index_to; j++)
 		{
@@ -290,7 +290,7 @@ public class WorldSpecials
 
 		float sum_until_next = Defines.nCheckpointSumStage[level];
 
-		for(int j = 1; j < 100; j++)
+		for(int j = 1; j < Defines.nMaxCheckpointsPerTrack; j++)
 		{
 			disc_index = calculateSpawnIndexNext(disc_index, sum_until_next, true);
 
@@ -307,12 +307,12 @@ public class WorldSpecials
 	/// </summary>
 	public static void initialize()
 	{
-		mCheckpoints = new ObjectPool(5, Defines.pThis.prefabCheckpoint, Defines.pThis.instancesSpecials, "");
+		mCheckpoints = new ObjectPool(Defines.nCheckpointsPoolSize, Defines.pThis.prefabCheckpoint, Defines.pThis.instancesSpecials, "");
 		mBest = new ObjectPool(1, Defines.pThis.prefabBest, Defines.pThis.instancesSpecials, "");
 
 		// The size must stay 100 to match the wrap in incDiscIndexNext and the loop in
 		// calculateSpawnIndices.
-		mDiscIndexSpawn = new int[100];
+		mDiscIndexSpawn = new int[Defines.nMaxCheckpointsPerTrack];
 
 		bDisabled = false;
 
