@@ -418,10 +418,10 @@ public class WorldPiece : MonoBehaviour {
 
 	public void reset() {
 		// Pools are rebuilt on each call: 4 layers by 3 prefabs.
-		mPoolsLayers = new ObjectPool[4, 3];
+		mPoolsLayers = new ObjectPool[Defines.nPropsLayers, Defines.nPropsPerLayer];
 		int      i, j;
-		for (i = 0; i < 4; ++i) {
-			for (j = 0; j < 3; ++j) {
+		for (i = 0; i < Defines.nPropsLayers; ++i) {
+			for (j = 0; j < Defines.nPropsPerLayer; ++j) {
 				mPoolsLayers[i,j] = new ObjectPool(WorldProperties.nPropsPoolsSize[i], 
 				                                   WorldProperties.pLayerPrefabs[i,j],
 				                                   Defines.pThis.instancesLayers[i],
@@ -466,7 +466,7 @@ public class WorldPiece : MonoBehaviour {
 		                                   ref track_tex_coord_, piece_index_);
 
 		// Only the first 3 strips of each side go into the collider.
-		createCollider(ref pos_left, ref pos_right, total_track_vert, 3);
+		createCollider(ref pos_left, ref pos_right, total_track_vert, Defines.nSideStripsCollisionMesh);
 		
 		nDiscIndexStart = index_start_;
 		nDiscIndexEnd = index_end_;
