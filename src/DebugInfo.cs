@@ -240,7 +240,7 @@ public class DebugInfo : KitDebugInfo {
       setGripFastForward();
     }
     if(bCollisionsDisabledCarProps){
-      Physics.IgnoreLayerCollision(10, 15, true);
+      Physics.IgnoreLayerCollision(Defines.nLayerProps, Defines.nLayerBodyCollider, true);
     }
     // Each counter goes up by one on every profile load rather than being set to a fixed value.
     if(bForceTutorialsShown){
