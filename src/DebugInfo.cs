@@ -139,7 +139,7 @@ public class DebugInfo : KitDebugInfo {
   public static void addFieldsToWorldProperties() {
     Storage.loadLevel(Defines.sTrackGarage);
     Storage.saveLevel(Defines.sTrackGarage);
-    for (int i = 0; i < 10; ++i) {
+    for (int i = 0; i < Defines.nLevels; ++i) {
       Storage.loadLevel(i);
       Storage.saveLevel(i);
     }
@@ -157,8 +157,8 @@ public class DebugInfo : KitDebugInfo {
     int level;
     int cup;
     if(bAllCups) {
-      for(level = 0; level < 10; ++level) {
-        for(cup = 0; cup < 10; ++cup) {
+      for(level = 0; level < Defines.nLevels; ++level) {
+        for(cup = 0; cup < Defines.nCars; ++cup) {
           Profile.mItemLevel[level].setCup(cup);
         }
       }
@@ -193,8 +193,8 @@ public class DebugInfo : KitDebugInfo {
     // Runs after bForceCupsOff, so it sets again any cup that list cleared, except cup 0 of level
     // 0.
     if(bAllCupsExceptFirst) {
-      for(level = 0; level < 10; ++level) {
-        for(cup = 0; cup < 10; ++cup) {
+      for(level = 0; level < Defines.nLevels; ++level) {
+        for(cup = 0; cup < Defines.nCars; ++cup) {
           if((level != 0) || (cup != 0)) {
             Profile.mItemLevel[level].setCup(cup);
           }
@@ -203,7 +203,7 @@ public class DebugInfo : KitDebugInfo {
     }
 
     if(bAllCars){
-      for(level = 0; level < 10; ++level){
+      for(level = 0; level < Defines.nCars; ++level){
         Profile.mItemCar[level].unlock();
       }
     }
@@ -214,7 +214,7 @@ public class DebugInfo : KitDebugInfo {
       }
     }
     if(bAllLevels){
-      for(level = 0; level < 10; ++level){
+      for(level = 0; level < Defines.nLevels; ++level){
         Profile.mItemLevel[level].unlock();
       }
     }
@@ -283,7 +283,7 @@ public class DebugInfo : KitDebugInfo {
   }
 
   private static void addNewFieldsToWorldProperties() {
-    for(int level = 0; level < 10; ++level) {
+    for(int level = 0; level < Defines.nLevels; ++level) {
       Storage.loadLevel(level);
       // Saves to the index that Storage.getLast() reports after each load, unlike
       // addFieldsToWorldProperties, which passes the loop index itself.
