@@ -14,7 +14,7 @@ public class LevelItem : ShopItem
 	private int nCupPerCar;
 	private int nRunsPlayed;
 	private int nIndexChallengeActive;
-	private int[] nRunsPerCarUntilGotCup = new int[10];
+	private int[] nRunsPerCarUntilGotCup = new int[Defines.nCars];
 
 	public int getBest()
 	{
@@ -113,7 +113,7 @@ public class LevelItem : ShopItem
 		StorageBase.saveInt(id_ + Profile.sID_LevelItem_nRunsPlayed, nRunsPlayed);
 		StorageBase.saveInt(id_ + Profile.sID_LevelItem_nIndexChallengeActive, nIndexChallengeActive);
 
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nCars; i++)
 		{
 			StorageBase.saveInt(id_ + Profile.sID_LevelItem_mRunsPerCarUntilGotCup + i, nRunsPerCarUntilGotCup[i]);
 		}
@@ -130,7 +130,7 @@ public class LevelItem : ShopItem
 		nRunsPlayed = StorageBase.loadInt(id_ + Profile.sID_LevelItem_nRunsPlayed, 0);
 		nIndexChallengeActive = StorageBase.loadInt(id_ + Profile.sID_LevelItem_nIndexChallengeActive, 0);
 
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nCars; i++)
 		{
 			nRunsPerCarUntilGotCup[i] = StorageBase.loadInt(id_ + Profile.sID_LevelItem_mRunsPerCarUntilGotCup + i, 0);
 		}
@@ -174,7 +174,7 @@ public class LevelItem : ShopItem
 			bChanged = true;
 		}
 
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < Defines.nCars; i++)
 		{
 			n = StorageBase.loadInt(id_ + Profile.sID_LevelItem_mRunsPerCarUntilGotCup + i, 0);
 			if (nRunsPerCarUntilGotCup[i] < n)
