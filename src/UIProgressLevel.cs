@@ -31,7 +31,7 @@ public class UIProgressLevel : UnityEngine.MonoBehaviour
    	// entries before each use.
    	if(mEnabled == null)
       {
-         mEnabled = new bool[10];
+         mEnabled = new bool[Defines.nCars];
       }
       
       nLevelIndex = level_index_;
@@ -46,7 +46,7 @@ public class UIProgressLevel : UnityEngine.MonoBehaviour
    
 		title.text = Strings.getLevelName(level_index_, false, true, true, true).ToUpper();
       
-      for(int a=0; a<10; a++)
+      for(int a=0; a<Defines.nCars; a++)
          Util.attachChild(container, prefab_cup_);
          
       // getCupPosition looks cups up by child index, so child a is the cup for car a.
@@ -57,7 +57,7 @@ public class UIProgressLevel : UnityEngine.MonoBehaviour
    public void updateUI ()
    {  
    	bool bAllOn = true;
-   	for(int a=0; a<10; a++)
+   	for(int a=0; a<Defines.nCars; a++)
       {
          // The blocked cup shows as off even when Profile.hasCup is true, and it also keeps the
          // title from being highlighted.
