@@ -20,7 +20,7 @@ public class UIAnimationCoins
 
 		setCoins(from_);
 
-		pTween = LeanTween.value(UIManager.pThis.gameObject, (float)from_, (float)to_, duration_);
+		pTween = LeanTween.value(UIManager.pThis.gameObject, from_, to_, duration_);
 		pTween.setEase(UIDefines.mCoinIncrementEase);
 		pTween.setOnUpdate(onUpdate);
 		pTween.setOnComplete(onComplete);
