@@ -60,7 +60,7 @@ public class UICreditsOpen : UIBaseModule
 		info.text = Strings.sCreditsInfo;
 		attribution.text = Strings.sAttribution;
 		details.text = Strings.sDetails;
-		infoBuild.text = "1.0.1 b458";
+		infoBuild.text = Defines.sCurrentBuildInfo;
 	}
 
 	// ---
