@@ -1,4 +1,4 @@
-// Jobs 18 and 22: achievements and per-level challenges, and the tutorials.
+// Achievements and per-level challenges, and the tutorials.
 using System.Collections.Generic;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 8-14: the garage, unlocking, upgrades, colours, levels, the currency screen and restore. Coins are given
+// The garage, unlocking, upgrades, colours, levels, the currency screen and restore. Coins are given
 // with Profile.addCoins (as a reward or the debug screen would); cups through LevelItem.onRunEnded (as a run's end).
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 7, 15-17, 19-21, 28, 29: the main screen and the menus reached from it, the offers before the
+// The main screen and the menus reached from it, the offers before the
 // garage or a race, graphics by device and the debug screens.
 using System;
 using System.IO;

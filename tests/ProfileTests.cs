@@ -1,4 +1,4 @@
-// Jobs 25, 26: the profile save with its check, the cloud copy merged into a new device, the remote
+// The profile save with its check, the cloud copy merged into a new device, the remote
 // configuration and the sale and pack timers.
 using System;
 using System.IO;

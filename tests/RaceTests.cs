@@ -1,4 +1,4 @@
-// Jobs 3, 4, 5, 6: the race on the HUD's pedals, pause and resume, death and the result screen, and the
+// The race on the HUD's pedals, pause and resume, death and the result screen, and the
 // result's watch-for-coins and double coins.
 using Prime31;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The rules under the race jobs: checkpoint coins and fuel, damage and the explosion, best and cup.
+// The rules under the race: checkpoint coins and fuel, damage and the explosion, best and cup.
 using System.Collections.Generic;
 using Xunit;
 

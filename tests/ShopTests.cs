@@ -1,4 +1,4 @@
-// The rules under the garage and shop jobs: prices, locks, sale amounts, and what billing's answers do. Billing
+// The rules under the garage and shop: prices, locks, sale amounts, and what billing's answers do. Billing
 // always answers unpaid; a paid answer is faked here alone, by invoking the billing manager's events.
 using System;
 using System.Collections.Generic;

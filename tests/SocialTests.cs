@@ -1,4 +1,4 @@
-// Jobs 2, 23, 24, 27, 30: the under-age boot, Facebook and game services on the result screen, the
+// The under-age boot, Facebook and game services on the result screen, the
 // offers bubble, and the tracking and analytics calls.
 using System.Collections.Generic;
 using System.IO;
