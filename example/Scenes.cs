@@ -53,8 +53,8 @@ public static class Scenes
 		defines.prefabBest = prefab("Best", typeof(PropObject));
 		trigger(defines.prefabBest, Defines.sTagBest);
 
-		defines.instancesLayers = new GameObject[4];
-		for (int i = 0; i < 4; i++) { defines.instancesLayers[i] = new GameObject("Layer " + i); }
+		defines.instancesLayers = new GameObject[Defines.nPropsLayers];
+		for (int i = 0; i < Defines.nPropsLayers; i++) { defines.instancesLayers[i] = new GameObject("Layer " + i); }
 
 		UIManager ui = (UIManager)scene[typeof(UIManager)];
 		UILevel level = prefab("Level", typeof(UILevel)).GetComponent<UILevel>();
