@@ -49,7 +49,7 @@ public class AchievementsManager
 		const int nAchievementUpgrade = 10;	// for each car (10)
 		const int nAchievementCups = 12;	// 2, 5, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100
 		const int nAchievementMisc = 5;		// # misc achievements
-		const int nAchievementChallenges = 4 * VRLevelInfo.nLevels;	// for each level (10)
+		const int nAchievementChallenges = nChallengesPerLevel * VRLevelInfo.nLevels;	// for each level (10)
 
 		// With ten levels, 9 + 9 + 10 + 12 + 5 + 40 = 85 entries go in mAll, and 85 - 40 = 45 go
 		// in mAllNoChallenges.
