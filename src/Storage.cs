@@ -139,7 +139,7 @@ public class Storage : StorageBase
 
         // Any disk version other than 444 runs first-launch setup instead of Profile.load; the log
         // below repeats 444, so both must change together.
-        if (disk_storage_version != 444)
+        if (disk_storage_version != Defines.nCurrentStorageVersion)
         {
             GameManager.pThis.onFirstRun();
         }
@@ -155,7 +155,7 @@ public class Storage : StorageBase
 
         KitDebugInfo.d("loadProfile() END: "
             + "disk storage version=" + disk_storage_version
-            + ", current storage version=" + 444
+            + ", current storage version=" + Defines.nCurrentStorageVersion
             );
     }
 
