@@ -86,7 +86,7 @@ public class UICurrency : UIBaseModule
 			}
 
 			KitUtil.animateScale( toScale.gameObject, s,
-								  0.42f, animate_scale_by_device_ );
+								  KitAnimationTransitions.fAnimDuration, animate_scale_by_device_ );
 		}
 
 		base.show( show_ );
