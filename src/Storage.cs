@@ -137,8 +137,7 @@ public class Storage : StorageBase
         
         int disk_storage_version = Profile.getDiskStorageVersion();
 
-        // Any disk version other than 444 runs first-launch setup instead of Profile.load; the log
-        // below repeats 444, so both must change together.
+        // Any disk version other than the current one runs first-launch setup instead of Profile.load.
         if (disk_storage_version != Defines.nCurrentStorageVersion)
         {
             GameManager.pThis.onFirstRun();
