@@ -331,7 +331,7 @@ public class PluginGameServices
 		}
 		
 		int level_id = getLeaderboardIndexByID(score_.leaderboardId);
-		if(level_id < 0 || level_id >= 10)
+		if(level_id < 0 || level_id >= Defines.nLevels)
 		{
 			KitDebugInfo.d1("PluginGameServices.onLoadCurrentPlayerLeaderboardScoreSucceeded: cannot find leaderboard with id=" + score_.leaderboardId);
 			return;
@@ -379,8 +379,8 @@ public class PluginGameServices
 	{
 		KitDebugInfo.d1("PluginGameServices.initialize...");
 		
-		bMeAlreadyGotForLevel = new bool[10];
-		for(int i=0; i<10; i++)
+		bMeAlreadyGotForLevel = new bool[Defines.nLevels];
+		for(int i=0; i<Defines.nLevels; i++)
 			bMeAlreadyGotForLevel[i] = false;
 		
 		mUnlockQueue = new List<VRAchievement>();
@@ -390,8 +390,8 @@ public class PluginGameServices
 		pAction_onAuthenticated = null;
 		pAction_onAchievementsSynched = null;
 		
-		mScoresInfo = new ScoresInfo[10];
-		for(int i=0; i<10; i++)
+		mScoresInfo = new ScoresInfo[Defines.nLevels];
+		for(int i=0; i<Defines.nLevels; i++)
 			mScoresInfo[i] = new ScoresInfo();
 		
 		Prime31.GPGManager.authenticationSucceededEvent += onAuthenticationSucceededEvent;

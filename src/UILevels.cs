@@ -127,8 +127,8 @@ public class UILevels : UIBaseModule
         }
 
         // Ten track items, matching the ten levels used elsewhere.
-        list.initialize(10, true, true, x_pos_object);
-        for (int i=0;i<10;i++)
+        list.initialize(Defines.nLevels, true, true, x_pos_object);
+        for (int i=0;i<Defines.nLevels;i++)
         {
             GameObject gameobject = list.addItem(prefabLevel);
             gameobject.GetComponent<UILevel>().initialize(i);
@@ -155,7 +155,7 @@ public class UILevels : UIBaseModule
     public override void updateUI()
     {
         // Update all level items, which includes the pair cup widgets
-        for (int i=0;i<10;i++)
+        for (int i=0;i<Defines.nLevels;i++)
         {
             GameObject gameobject = list.getItem(i);
             UILevel level = gameobject.GetComponent<UILevel>();
@@ -223,7 +223,7 @@ public class UILevels : UIBaseModule
             {
                 // At most one cup explodes per pass because of the break. The next cup waits the
                 // longer delay.
-                for (int car = 0; car < 10; car++)
+                for (int car = 0; car < Defines.nCars; car++)
                 {
                     if (LevelCupsToExplode.contains(level_index, car))
                     {

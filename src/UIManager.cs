@@ -1742,7 +1742,7 @@ public class UIManager : MonoBehaviour
 	{
 		KitDebugInfo.d("UIManager.requestScoresGameServices: level="+level_);
 
-		if (level_ < 0 || level_ >= 10) {
+		if (level_ < 0 || level_ >= Defines.nLevels) {
 			return;
 		}
 
@@ -1758,7 +1758,7 @@ public class UIManager : MonoBehaviour
 	{
 		KitDebugInfo.d("UIManager.onGameServicesGetScores: level="+level_index_);
 
-		if (level_index_ < 0 || level_index_ >= 10) {
+		if (level_index_ < 0 || level_index_ >= Defines.nLevels) {
 			return;
 		}
 
@@ -1810,7 +1810,7 @@ public class UIManager : MonoBehaviour
 	{
 		KitDebugInfo.d("UIManager.onGameServicesGetRankMe: level_index="+level_index_+", rank="+rank_);
 
-		if (level_index_ < 0 || level_index_ >= 10) {
+		if (level_index_ < 0 || level_index_ >= Defines.nLevels) {
 			return;
 		}
 
@@ -1860,7 +1860,7 @@ public class UIManager : MonoBehaviour
 		if (Profile.mItemLevel != null) {
 			// Requests the player's rank on each unlocked level among the first 10. mItemLevel
 			// must hold at least 10 entries.
-			for (int t = 0; t < 10; t++) {
+			for (int t = 0; t < Defines.nLevels; t++) {
 				if (Profile.mItemLevel[t].isLocked()) {
 					continue;
 				}
