@@ -587,8 +587,7 @@ public class Defines : MonoBehaviour
 		float f_step = (f_end - f_start) / n_steps_;
 		// Speed example: span 115 - 50 = 65, width 40% = 26, last start 89, step (89 - 50) / 9 ≈
 		// 4.33, so index 3 starts at 63 and its max is 63 + 26 = 89.
-		float f_range = f_start + index_ * f_step;
-		return f_range;
+		return f_start + index_ * f_step;
 	}
 	
 	/// <summary>
