@@ -389,7 +389,7 @@ public class Defines : MonoBehaviour
 			getStatMinSpeed(2), 
 			getStatMaxSpeed(2), 
 			20f, 
-			fDamageRangePercent, 
+			50f, 
 			0.075f, 
 			0.133f, 
 			getStatMinFuel(2), 
