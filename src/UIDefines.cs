@@ -173,8 +173,8 @@ public class UIDefines {
 	public static float getFuelBarWidthMin() {
 		// The minimum width is the maximum width scaled by the inverse fuel range, then raised by
 		// 1.25. For example, on iPad, if the fuel limits were 240 and 100: 1.25 * 600 / 2.4 =
-		// 312.5. The float casts make the division a float division.
-		return 1.25f * UIDefines.getFuelBarWidthMax() / ((float)Defines.fFuelMaxPossible / (float)Defines.fFuelMinPossible);
+		// 312.5.
+		return 1.25f * UIDefines.getFuelBarWidthMax() / (Defines.fFuelMaxPossible / Defines.fFuelMinPossible);
 	}
 
 	public static float getFuelBarWidthMax() {
