@@ -93,8 +93,8 @@ public class UICustomizeOpen : UIBaseModule {
 		// onApply becomes the new baseline. With no saved colour the reference is -1; any slider
 		// ratio then differs, e.g. |-1 - 0.5| = 1.5, so it counts as changed.
 		float reference = Profile.getCarCustomColorSliderRatio(nCarIndex,color_index_);
-		float current = Mathf.Abs(reference - getSliderRatio(slider_));
-		return current > 0.0001f;
+		float difference = Mathf.Abs(reference - getSliderRatio(slider_));
+		return difference > 0.0001f;
 	}
 
 	private void updateInfo() {
