@@ -49,19 +49,19 @@ public class GraphicsSettings
 		// High and Yes are the starting values. Whatever getDeviceType leaves in them selects the
 		// preset.
 		Device.getDeviceType (ref l_max, ref p);
-		bool a = (p == Device.PostProcessing.Yes);
+		bool post_processing = (p == Device.PostProcessing.Yes);
 		if (l_max == Device.Performance.High)
 		{
-			setGameSettingsHigh (a);
+			setGameSettingsHigh (post_processing);
 		}
 		else if (l_max == Device.Performance.Mid)
 		{
-			setGameSettingsMid (a);
+			setGameSettingsMid (post_processing);
 		}
 		else
 		{
 			// Every performance value other than High or Mid gets the Low preset.
-			setGameSettingsLow (a);
+			setGameSettingsLow (post_processing);
 		}
 
 		// This starts at the chosen preset, so the first evaluation under 30 FPS steps down from it.
