@@ -78,12 +78,12 @@ public class UILevel : MonoBehaviour
 
     public void updateUI()
     {
-        LevelItem pairItem = Profile.mItemLevel[nIndex];
-        bool locked = pairItem.isLocked();
+        LevelItem levelItem = Profile.mItemLevel[nIndex];
+        bool locked = levelItem.isLocked();
 
         picture.sprite = UIManager.pThis.getSpriteLevelPicture(nIndex);
 
-        float best = pairItem.getBest();
+        float best = levelItem.getBest();
 
         KitAnimationTransitions.animate(bestContainer.gameObject, !locked);
         KitAnimationTransitions.animate(infoPanel.gameObject, !locked);
