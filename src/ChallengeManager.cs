@@ -14,20 +14,20 @@ public class ChallengeManager {
     if (level_ == -1) {
       return null;
     }
-    VRAchievement x;
+    VRAchievement challenge;
     // A forced index skips the stored progress and the unlocked-car check, and the challenge is
     // reset on every play.
     if (DebugInfo.nForceChallenge != -1) {
-      x = AchievementsManager.getChallenge(level_, DebugInfo.nForceChallenge);
-      if (x != null) {
-        x.debug_forceReset();
+      challenge = AchievementsManager.getChallenge(level_, DebugInfo.nForceChallenge);
+      if (challenge != null) {
+        challenge.debug_forceReset();
       }
       KitDebugInfo.d("ChallengeManager.determineActiveChallenge: debug forced");
-      return x;
+      return challenge;
     }
     int nIndexChallengeActive = Profile.mItemLevel[level_].getIndexChallengeActive();
-    x = AchievementsManager.getChallenge(level_, nIndexChallengeActive);
-    if (x == null) {
+    challenge = AchievementsManager.getChallenge(level_, nIndexChallengeActive);
+    if (challenge == null) {
       // All challenges done.
       KitDebugInfo.d("ChallengeManager.determineActiveChallenge: none (finished them?)");
       return null;
@@ -37,8 +37,8 @@ public class ChallengeManager {
       KitDebugInfo.d("ChallengeManager.determineActiveChallenge: none, not enough cups (2)");
       return null;
     }
-    KitDebugInfo.d("ChallengeManager.determineActiveChallenge: description=" + x.getDescription() + ", completed=" + x.getAmountCompleted());
-    return x;
+    KitDebugInfo.d("ChallengeManager.determineActiveChallenge: description=" + challenge.getDescription() + ", completed=" + challenge.getAmountCompleted());
+    return challenge;
   }
 
   public static void increaseActiveChallenge(int level_) {
@@ -54,12 +54,12 @@ public class ChallengeManager {
       nIndexChallengeActive++;
       Profile.mItemLevel[level_].setIndexChallengeActive(nIndexChallengeActive);
       KitDebugInfo.d("ChallengeManager.increaseActiveChallenge SET: index_challenge=" + nIndexChallengeActive);
-      VRAchievement x = AchievementsManager.getChallenge(level_, nIndexChallengeActive);
+      VRAchievement challenge = AchievementsManager.getChallenge(level_, nIndexChallengeActive);
       // Possible that it is null, that is no further challenges can be unlocked.
-      if (x != null) {
-        x.unblock();
+      if (challenge != null) {
+        challenge.unblock();
       }
-      KitDebugInfo.d("ChallengeManager.increaseActiveChallenge next challenge = " + x + ", desc=" + ((x != null) ? x.getDescription() : "null"));
+      KitDebugInfo.d("ChallengeManager.increaseActiveChallenge next challenge = " + challenge + ", desc=" + ((challenge != null) ? challenge.getDescription() : "null"));
     }
   }
 
