@@ -13,8 +13,8 @@ public class Prices
 	/// <summary>
 	/// Ten slots each, one per car and level, holding the enum's zero value until assigned.
 	/// </summary>
-	public static ShopItem.CurrencyType[] mCarCurrency = new ShopItem.CurrencyType[10];
-	public static ShopItem.CurrencyType[] mLevelCurrency = new ShopItem.CurrencyType[10];
+	public static ShopItem.CurrencyType[] mCarCurrency = new ShopItem.CurrencyType[Defines.nCars];
+	public static ShopItem.CurrencyType[] mLevelCurrency = new ShopItem.CurrencyType[Defines.nLevels];
 
 	/// <summary>
 	/// Indexed [car, upgrade step], with ten cars in the order of mCars and seven steps each.
@@ -59,10 +59,10 @@ public class Prices
 		int total = 0;
 		string s = "Prices.debug_displayChallengeRewards:\n";
 		// Covers ten levels with four challenges each.
-		for ( int i = 0; i < 10; i++ ) 
+		for ( int i = 0; i < Defines.nLevels; i++ ) 
 		{
 			s += "\nLevel " + ( i + 1 ).ToString( "00" ) + ": ";
-			for ( int j = 0; j < 4; j++ )
+			for ( int j = 0; j < AchievementsManager.nChallengesPerLevel; j++ )
 			{
 				int r = getRewardChallengeCompleted( i, j );
 				total += r;
