@@ -165,7 +165,7 @@ public class UICurrencyOpen : UIBaseModule
 		int nSizeSubText;
 		float f;
 		int nWidthToSet;
-		float nXPositionCoins;
+		float fXPositionCoins;
 
 		// The first matching ratio check wins. A device that matches none gets the smallest
 		// values: scale 0.86, font size 33, width 843, and the coins moved 40 to the left.
@@ -174,28 +174,28 @@ public class UICurrencyOpen : UIBaseModule
 			nSizeSubText = 38;
 			f = 1f;
 			nWidthToSet = 1017;
-			nXPositionCoins = 0f;
+			fXPositionCoins = 0f;
 		}
 		else if (Device.isRatio2_GS2())
 		{
 			nSizeSubText = 38;
 			f = 1f;
 			nWidthToSet = 1001;
-			nXPositionCoins = 0f;
+			fXPositionCoins = 0f;
 		}
 		else if (Device.isRatio3_iPhone4())
 		{
 			nSizeSubText = 38;
 			f = 0.97f;
 			nWidthToSet = 948;
-			nXPositionCoins = -30f;
+			fXPositionCoins = -30f;
 		}
 		else
 		{
 			nSizeSubText = 33;
 			f = 0.86f;
 			nWidthToSet = 843;
-			nXPositionCoins = -40f;
+			fXPositionCoins = -40f;
 		}
 		
 
@@ -212,7 +212,7 @@ public class UICurrencyOpen : UIBaseModule
 		containerToScalePack.localScale = v;
 		// Adds to the current position instead of setting it, so every call moves the coin display
 		// further. initialize is its only caller here.
-		containerCoinsToMove.localPosition += new Vector3( nXPositionCoins, 0f, 0f );
+		containerCoinsToMove.localPosition += new Vector3( fXPositionCoins, 0f, 0f );
 
 		// ---
 		neededMessage1.fontSize = nSizeSubText;
