@@ -48,7 +48,7 @@ public class UILevel : MonoBehaviour
         KitUtil.enhance(worldRankLabel.gameObject,      shadow, autosize, best_fit, UIManager.pThis.mColorText1, true, scaleForAll);
 
         // Pairs are added each time, so initialize must run once per card.
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < Defines.nCars; i++)
         {
             Util.attachChild(pairs, prefabPairCarCup);
         }
@@ -71,7 +71,7 @@ public class UILevel : MonoBehaviour
     /// </summary>
     public Vector3 getPairPosition(int index_)
     {
-        index_ = 10 - index_ - 1;
+        index_ = Defines.nCars - index_ - 1;
         return pairs.transform.GetChild(index_).transform.position;
     }
 
@@ -106,7 +106,7 @@ public class UILevel : MonoBehaviour
         bestPersonalAmount.text = str;
 
         // Top cup is the 10th cup, but the other list is zero based.
-        int cup_index = 10 - 1;
+        int cup_index = Defines.nCars - 1;
         foreach (RectTransform pair in pairs)
         {
             // The cup index runs from 9 down to 0 in child order, which matches getPairPosition.
